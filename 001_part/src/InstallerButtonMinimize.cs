@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InstallerButtonMinimize : MonoBehaviour
+{
+	private void OnClick()
+	{
+		XApplication.SetWindowMode(XApplication.WindowMode.MINIMIZED);
+	}
+}
