@@ -44,6 +44,7 @@ public class XBrowser : MonoBehaviour
 
     public static void Redirect(string url)
     {
+        XBrowser.ExternalEval("window.location.href = '" + url + "';");
     }
 
     #endregion

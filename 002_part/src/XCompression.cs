@@ -48,7 +48,38 @@ public class XCompression : MonoBehaviour
 			Debug.LogWarning("'" + filePath + "' does not exists!");
 			yield break;
 		}
-        yield break;
+
+        // Entries are unpacked one a frame; the delegate gets each entry's name and the fraction
+        // of entries done. An existing file is kept unless _override is set.
+        ZipFile zipFile = new ZipFile(filePath);
+        try
+        {
+            long done = 0;
+            foreach (ZipEntry entry in zipFile)
+            {
+                string target = System.IO.Path.Combine(extractPath, entry.Name);
+                if (entry.IsDirectory)
+                {
+                    XDirectory.Create(target);
+                }
+                else if (_override || !XFile.Exists(target))
+                {
+                    XDirectory.Create(System.IO.Path.GetDirectoryName(target));
+                    using (System.IO.Stream input = zipFile.GetInputStream(entry))
+                    using (System.IO.Stream output = System.IO.File.Create(target))
+                    {
+                        input.CopyTo(output);
+                    }
+                }
+                done++;
+                if (_delegate != null) _delegate(entry.Name, (float)done / zipFile.Count);
+                yield return null;
+            }
+        }
+        finally
+        {
+            zipFile.Close();
+        }
     }
 
     #endregion

@@ -33,7 +33,7 @@ public static class XEnvironment {
 
 	public static string[] commandLineArguments {
 		get {
-			return null;
+			return Environment.GetCommandLineArgs();
 		}
 	}
 }
