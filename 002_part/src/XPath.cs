@@ -34,7 +34,7 @@ public class XPath {
 	}
 
 	private static string InternalNormalize(string path) {
-		path = path.Replace("/", "\\");
+		path = path.Replace("/", "\\").Replace('\\', Path.DirectorySeparatorChar);
 		return path;
 	}
 }

@@ -27,7 +27,7 @@ public class XSingleton : MonoBehaviour {
 				UnityEngine.Object retval = mainObject.GetComponent(nameObj);
 				if(retval != null) {
 					mainObject.name = "Singleton: " + nameObj;
-					singles.Add(nameObj, retval);
+					singles[nameObj] = retval;
 				}
 				return retval;
 			}
@@ -41,7 +41,7 @@ public class XSingleton : MonoBehaviour {
 				if(!destroyed) {
 					UnityEngine.Object.DontDestroyOnLoad(objeto);
 				}
-				singles.Add(nameObj, instance);
+				singles[nameObj] = instance;
 				return instance;
 			}
 		}

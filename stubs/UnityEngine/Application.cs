@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.dll): the application, time, screen, log and
 // preferences. What a player would hand to its browser or shell (URLs, page scripts, quitting) is
-// recorded in Application.recordedCalls for the host to read.
+// recorded in Application.recordedCalls for the host to read, calls to Java plugins in
+// AndroidJavaClass.calls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,7 +44,7 @@ namespace UnityEngine
 		public static int loadedLevel { get { return levelIndex; } }
 		public static bool isLoadingLevel { get { return false; } }
 		internal static void SetLoadedLevel(string name, int index) { levelName = name; levelIndex = index; }
-		internal static void Reset() { levelName = string.Empty; levelIndex = -1; recordedCalls.Clear(); platform = RuntimePlatform.WindowsPlayer; }
+		internal static void Reset() { levelName = string.Empty; levelIndex = -1; recordedCalls.Clear(); AndroidJavaClass.calls.Clear(); platform = RuntimePlatform.WindowsPlayer; }
 
 		/// <summary>Destroys the current level's objects and builds the named one at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.RequestLevel(name, false, null); }
@@ -67,6 +68,19 @@ namespace UnityEngine
 		public static void OpenURL(string url) { recordedCalls.Add("OpenURL " + url); }
 		public static void ExternalEval(string script) { recordedCalls.Add("ExternalEval " + script); }
 		public static void ExternalCall(string functionName, params object[] args) { recordedCalls.Add("ExternalCall " + functionName + "(" + string.Join(", ", args.Select(a => "\"" + a + "\"")) + ")"); }
+	}
+
+	/// <summary>A Java class of an Android plugin. The plugins are not here: a static call is only recorded.</summary>
+	public class AndroidJavaClass
+	{
+		readonly string className;
+		/// <summary>For the host: every static call, in order, e.g. "com.x.Plugin.save(byte[3], \"a.png\")".</summary>
+		public static readonly List<string> calls = new List<string>();
+		public AndroidJavaClass(string className) { this.className = className; }
+		public void CallStatic(string methodName, params object[] args)
+		{
+			calls.Add(className + "." + methodName + "(" + string.Join(", ", args.Select(a => a is byte[] b ? "byte[" + b.Length + "]" : a is string ? "\"" + a + "\"" : Convert.ToString(a, CultureInfo.InvariantCulture))) + ")");
+		}
 	}
 
 	public static class SystemInfo

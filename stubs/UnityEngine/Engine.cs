@@ -71,6 +71,7 @@ namespace UnityEngine
 			Application.Reset();
 			Time.Reset();
 			Input.Reset();
+			GUI.Reset();
 			PlayerPrefs.Reload();
 		}
 
@@ -196,6 +197,20 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in built)
 				if (outer != null) outer.Add(mb);
 				else if (mb.gameObject != null && mb.gameObject.activeInHierarchy) Wake(mb);
+		}
+
+		/// <summary>Builds an object outside the scene (a prefab): nothing finds it and its scripts do not wake; Object.Instantiate makes live copies.</summary>
+		internal static GameObject BuildTemplate(Func<GameObject> builder)
+		{
+			List<MonoBehaviour> outer = pendingAwake;
+			pendingAwake = new List<MonoBehaviour>();
+			try
+			{
+				GameObject template = builder();
+				objects.Remove(template);
+				return template;
+			}
+			finally { pendingAwake = outer; }
 		}
 
 		internal static Type FindType(string name)

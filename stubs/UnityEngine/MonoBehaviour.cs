@@ -101,10 +101,18 @@ namespace UnityEngine
 			bool more;
 			try { more = routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); more = false; }
-			if (!more) { Stop(); return; }
+			if (!more)
+			{
+				Stop();
+				foreach (Coroutine waiter in waiters) if (!waiter.done && !waiter.owner.destroyed) waiter.Step();
+				return;
+			}
 			waitingFor = routine.Current;
 			resumeFrame = Time.frameCount + 1;
 			if (waitingFor is WaitForSeconds wait) resumeTime = Time.time + wait.seconds;
+			if (waitingFor is Coroutine child && !child.done) child.waiters.Add(this);
 		}
+		/// <summary>Coroutines waiting on this one resume as soon as it ends, in the same frame.</summary>
+		readonly List<Coroutine> waiters = new List<Coroutine>();
 	}
 }

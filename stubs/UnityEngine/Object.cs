@@ -75,6 +75,7 @@ namespace UnityEngine
 		internal GameObject owner;
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
+		public Camera camera { get { return owner.camera; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
@@ -86,6 +87,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { owner.SendMessage(method); }
 		public void SendMessage(string method, object value) { owner.SendMessage(method, value); }
+		public void SendMessage(string method, SendMessageOptions options) { owner.SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
 	}
 
@@ -121,9 +123,11 @@ namespace UnityEngine
 			objectTransform = (Transform)AddComponent(typeof(Transform));
 			Engine.Add(this);
 		}
+		public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
 
 		public Transform transform { get { return objectTransform; } }
 		public GameObject gameObject { get { return this; } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -146,6 +150,12 @@ namespace UnityEngine
 		{
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.owner = this;
+			if (component is Transform t && objectTransform != null)
+			{
+				objectTransform.HandOver(t);
+				components[components.IndexOf(objectTransform)] = t;
+				return objectTransform = t;
+			}
 			components.Add(component);
 			if (component is MonoBehaviour mb) Engine.Added(mb);
 			return component;
@@ -183,6 +193,7 @@ namespace UnityEngine
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		/// <summary>Calls the named method, public or not, on every script of this object, with the value when the method takes one.</summary>
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.dll): textures keep their size, pixels and the image
-// bytes they were loaded from. Nothing is drawn on a GPU.
+// bytes they were loaded from; render textures keep their size. Nothing is drawn on a GPU.
 using System;
 
 namespace UnityEngine
@@ -43,5 +43,25 @@ namespace UnityEngine
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
+
+		/// <summary>Copies a block of RenderTexture.active (else of the screen) to (destX, destY); nothing is rendered, so the pixels copied are blank.</summary>
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			RenderTexture from = RenderTexture.active;
+			if (source.xMin < 0 || source.yMin < 0 || source.xMax > (from != null ? from.width : Screen.width) || source.yMax > (from != null ? from.height : Screen.height))
+			{
+				Debug.LogError("Trying to read pixels out of bounds");
+				return;
+			}
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.clear);
+		}
+	}
+
+	public class RenderTexture : Texture
+	{
+		/// <summary>The texture that rendering and ReadPixels use; null is the screen.</summary>
+		public static RenderTexture active;
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 }

@@ -120,6 +120,20 @@ namespace UnityEngine
 			return t;
 		}
 
+		/// <summary>Gives its place in the hierarchy, its children and local values to the transform that replaces it (a RectTransform).</summary>
+		internal void HandOver(Transform next)
+		{
+			next.parentTransform = parentTransform;
+			next.localPos = localPos;
+			next.localRot = localRot;
+			next.localScl = localScl;
+			if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = next;
+			foreach (Transform child in children) { child.parentTransform = next; next.children.Add(child); }
+			children.Clear();
+			parentTransform = null;
+			destroyed = true;
+		}
+
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -167,6 +181,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 d) { position += rotation * d; }
 		public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.dll): WWW doing real HTTP (GET, or POST with a form)
-// and reading file:/// URLs, and the textures it can hand back. A request is started at once; asking
-// whether it is done waits for its answer, so a run does not depend on the network's speed.
+// and reading file:/// URLs, and the textures it can hand back. A request is started at once and is
+// done from the next frame on (asking then waits for its answer), so a run does not depend on the
+// network's speed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		readonly Task task;
+		readonly int startFrame = Time.frameCount;
 		byte[] data = new byte[0];
 		string failure;
 		public readonly string url;
@@ -58,7 +60,8 @@ namespace UnityEngine
 			catch (Exception e) { failure = (e.InnerException ?? e).Message; }
 		}
 
-		public bool isDone { get { task.Wait(); return true; } }
+		/// <summary>False in the frame the request was made; from the next frame on, waits for the answer and is true.</summary>
+		public bool isDone { get { if (Time.frameCount == startFrame) return false; task.Wait(); return true; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone ? data : new byte[0]; } }

@@ -1,0 +1,74 @@
+// Stand-in for the Unity engine (UnityEngine.dll): assets loaded from the "Resources" folder beside
+// the program, by path without extension, as Unity's Resources.Load does. A ".prefab" file is a
+// plain text game object: its name on the first line, then a line per component, the class name
+// followed by "field=value" pairs (no spaces) for public fields of numbers, text, bools or enums.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		readonly byte[] data;
+		public TextAsset(string name, byte[] data) { this.name = name; this.data = data; }
+		public string text { get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
+		public byte[] bytes { get { return data; } }
+		public override string ToString() { return text; }
+	}
+
+	public static class Resources
+	{
+		/// <summary>The folder assets are read from; the host may point it elsewhere.</summary>
+		public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		/// <summary>A ".prefab" file loads as a GameObject outside the scene (Object.Instantiate makes live copies), any other file as a TextAsset; null when no file has that path.</summary>
+		public static Object Load(string path, Type type)
+		{
+			string dir = Path.Combine(folder, Path.GetDirectoryName(path) ?? string.Empty);
+			if (!Directory.Exists(dir)) return null;
+			string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault();
+			if (file == null) return null;
+			if (file.EndsWith(".prefab")) return type.IsAssignableFrom(typeof(GameObject)) ? Prefab(File.ReadAllLines(file)) : null;
+			Object asset = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
+			return type.IsInstanceOfType(asset) ? asset : null;
+		}
+
+		static GameObject Prefab(string[] lines)
+		{
+			return Engine.BuildTemplate(() =>
+			{
+				GameObject go = new GameObject(lines[0].Trim());
+				foreach (string line in lines.Skip(1))
+				{
+					string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					if (words.Length == 0) continue;
+					Component c = go.AddComponent(Engine.FindType(words[0]) != null ? words[0] : "UnityEngine." + words[0]);
+					foreach (string pair in words.Skip(1))
+					{
+						FieldInfo f = c.GetType().GetField(pair.Substring(0, pair.IndexOf('=')));
+						string value = pair.Substring(pair.IndexOf('=') + 1);
+						f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value) : Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
+					}
+				}
+				return go;
+			});
+		}
+	}
+
+	public enum FilterMode { Point, Bilinear, Trilinear }
+
+	public struct LayerMask
+	{
+		static readonly string[] names = new string[32];
+		static LayerMask() { names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI"; }
+		/// <summary>For the host: names a user layer (8 to 31), as the project's settings would.</summary>
+		public static void SetLayerName(int layer, string name) { names[layer] = name; }
+		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
+		public static string LayerToName(int layer) { return names[layer] ?? string.Empty; }
+	}
+}
