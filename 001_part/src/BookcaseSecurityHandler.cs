@@ -19,7 +19,7 @@ public class BookcaseSecurityHandler : MonoBehaviour
 
 	string email = string.Empty;
 	string password = string.Empty;
-	static string serviceURL = "http://authenticator.example/seldaraauthenticator?";
+	public static string serviceURL = "http://authenticator.example/seldaraauthenticator?";
 
 	void Start()
 	{

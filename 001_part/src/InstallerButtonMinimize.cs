@@ -5,6 +5,6 @@ public class InstallerButtonMinimize : MonoBehaviour
 {
 	private void OnClick()
 	{
-		XApplication.SetWindowMode(XApplication.WindowMode.MINIMIZED);
+		XApplication.SetWindowMode(XApplication.WindowMode.Minimized);
 	}
 }

@@ -179,8 +179,8 @@ public class RightSideHtmlsManager : MonoBehaviour
 		}
 
 		// Check for scroll wheel movement
-		if(Input.GetAxis("Mouse ScrollWheel") != 0.0f && rect.Contains(Input.mousePosition))
-			DragPageVertically((int)(Input.GetAxis("Mouse ScrollWheel") * mouseWhellSensitivity));
+		if(UnityEngine.Input.GetAxis("Mouse ScrollWheel") != 0.0f && rect.Contains(UnityEngine.Input.mousePosition))
+			DragPageVertically((int)(UnityEngine.Input.GetAxis("Mouse ScrollWheel") * mouseWhellSensitivity));
 
 		// Control the timer to close it
 		if(rendererArea.GetHtmlShowingPercentage() > 0.1f && showingControls && timeTillClose == -1.0f)
@@ -797,7 +797,7 @@ public class RightSideHtmlsManager : MonoBehaviour
 		float percentage = 1.0f * (myEvent.clientX - Focus.Current.style.Computed.OffsetLeft) / Focus.Current.style.Computed.PixelWidth;
 		if(percentage > 1.0f)
 			percentage = 1.0f;
-		if(percentage < 0.0f || Input.mousePosition.x <= rendererArea.GetScreenRenderRect().x + 5.0f)
+		if(percentage < 0.0f || UnityEngine.Input.mousePosition.x <= rendererArea.GetScreenRenderRect().x + 5.0f)
 			percentage = 0.0f;
 
 

@@ -31,7 +31,12 @@ public class SaveStateManipulator : MonoBehaviour {
 		
 	}
 	
+	/// <summary>
+	/// Give the path without ".xml", as for LoadSaveState. A missing file is left alone.
+	/// </summary>
 	public static void TrashSaveState(string fileName)
 	{
+		if(XFile.Exists(fileName + ".xml"))
+			XFile.Delete(fileName + ".xml");
 	}
 }

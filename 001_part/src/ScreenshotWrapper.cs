@@ -8,7 +8,7 @@ public class ScreenshotWrapper : MonoBehaviour {
 	public static void TakeScreenshot(byte[] image, string fileName) {
 		if(Application.platform == RuntimePlatform.Android) {
 			AndroidJavaClass activityClass = new AndroidJavaClass ("com.zalrevia.screenshotplugin.ScreenshotPlugin");
-			activityClass.CallStatic("saveScreenShot", image, fileName, MessageStrings.GetMessage("SCREENSHOT_SAVED_ANDROID"));
+			activityClass.CallStatic("saveScreenShot", image, fileName, LanguageManager.GetMessage("SCREENSHOT_SAVED_ANDROID"));
 		}else if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
 			fileName = Application.persistentDataPath + "/" + fileName;
 			File.WriteAllBytes(fileName, image);

@@ -798,7 +798,7 @@ public class UIMainDemoHtmlCreator: MonoBehaviour,UIMainHtmlCreatorProtocol{
 
 			System.Text.StringBuilder index = new System.Text.StringBuilder();
 			index.Append("<div id='Index" + html + "Scrollable' style='line-height:1.6;'>");
-			index.Append("<div class='contentTitle' style='left:10px; top:10px;'>" + MessageStrings.GetMessage("INDEX_HEADER") + "</div>");
+			index.Append("<div class='contentTitle' style='left:10px; top:10px;'>" + LanguageManager.GetMessage("INDEX_HEADER") + "</div>");
 
 			int lessonIndex = 1;
 			int partIndex = 1;

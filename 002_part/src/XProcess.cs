@@ -16,7 +16,7 @@ public class XProcess {
 
 	public static XProcess Start(string directory, string executable, string arguments) {
 		ProcessStartInfo psInfo = new ProcessStartInfo();
-		psInfo.FileName = executable;
+		psInfo.FileName = XPath.Combine(directory, executable);
 		psInfo.WorkingDirectory = directory;
 		if(!arguments.IsEmpty()) {
 			psInfo.Arguments = arguments;

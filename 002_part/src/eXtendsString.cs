@@ -11,6 +11,12 @@ public static class eXtendsString
         /// </summary>
         public static bool IsEmpty(this string value) { return string.IsNullOrEmpty(value); }
     #endregion
+    #region replacement
+        /// <summary>
+        /// Replaces with a number's text, e.g. "@INDEX@".Replace("@INDEX@", 2) gives "2".
+        /// </summary>
+        public static string Replace(this string value, string oldValue, int newValue) { return value.Replace(oldValue, newValue.ToString()); }
+    #endregion
     #region conversion
         /// <summary>
         /// Returns the text as it reads once encoded in UTF-8 and decoded again; null stays null.
