@@ -20,14 +20,11 @@ namespace PowerUI
 		public static void Start() { Started = true; }
 		public static void SetRate(int rate) { Rate = rate; }
 
-		/// <summary>For the host: the element with this id, else with this action attribute, in the newest
-		/// live document first; an element that has mouse handlers wins over one that has none.</summary>
+		/// <summary>For the host: the element with this id or this action attribute, in the newest live
+		/// document first; an element that has mouse handlers wins over one that has none.</summary>
 		public static Element FindElement(string idOrAction)
 		{
-			return Find(e => e.id == idOrAction) ?? Find(e => e["action"] == idOrAction);
-		}
-		static Element Find(Func<Element, bool> match)
-		{
+			Func<Element, bool> match = e => e.id == idOrAction || e["action"] == idOrAction;
 			List<Element> found = Enumerable.Reverse(WorldUI.all).SelectMany(u => u.document.body.node.Descendants().Select(Element.Of)).Where(e => e != null && match(e)).ToList();
 			return found.FirstOrDefault(e => e.OnMouseDown != null || e.OnMouseUp != null) ?? found.FirstOrDefault();
 		}

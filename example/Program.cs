@@ -1,0 +1,99 @@
+// The start: does the part of the host (Unity's player) and no more. It registers the scenes that
+// Scenes builds, loads the one named on the command line, and reads commands from standard input,
+// one a line:
+//   frames N                      run N frames
+//   click <id-or-action>          press and release the mouse on a document element
+//   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
+//   key <KeyCode>                 the key is down during the next frame
+//   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
+//   show                          print the level, the screen, every open document's body and what IMGUI drew
+//   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
+//   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
+//   wheel <amount>                turn the mouse wheel during the next frame
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Scenes.Register();
+		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
+		Engine.Frame();
+		string line;
+		while (!Engine.hasQuit && (line = Console.In.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Run(line); }
+			catch (Exception e) { Console.WriteLine("! " + e.Message); }
+		}
+		Engine.Frames(1);
+		return 0;
+	}
+
+	/// <summary>Carries out one command line.</summary>
+	public static void Run(string line)
+	{
+		string[] words = line.Split(new[] { ' ' }, 2);
+		string rest = words.Length > 1 ? words[1] : string.Empty;
+		switch (words[0])
+		{
+			case "frames": Engine.Frames(int.Parse(rest)); break;
+			case "click": Click(rest); break;
+			case "send": Send(rest.Split(new[] { ' ' }, 3)); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+			case "type": GUI.QueueType(rest); break;
+			case "gui": GUI.QueueButton(rest); break;
+			case "show": Show(); break;
+			case "layout": Layout(rest.Split(' ', '=')); break;
+			case "mouse": Input.mousePosition = new Vector3(float.Parse(rest.Split(' ')[0]), float.Parse(rest.Split(' ')[1]), 0); break;
+			case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); Input.SetAxis("Mouse ScrollWheel", 0); break;
+			default: throw new ArgumentException("unknown command '" + words[0] + "'");
+		}
+	}
+
+	static void Click(string idOrAction)
+	{
+		PowerUI.Element element = PowerUI.UI.FindElement(idOrAction);
+		if (element == null) throw new ArgumentException("no element '" + idOrAction + "'");
+		PowerUI.UI.MouseDown(element);
+		PowerUI.UI.MouseUp(element);
+	}
+
+	/// <summary>The argument is handed over as the receiving method's parameter type (a number, a bool or text).</summary>
+	static void Send(string[] words)
+	{
+		GameObject target = GameObject.Find(words[0]);
+		if (target == null) throw new ArgumentException("no object '" + words[0] + "'");
+		object value = null;
+		if (words.Length > 2)
+		{
+			MethodInfo method = target.GetComponents<MonoBehaviour>().SelectMany(mb => mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				.FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == 1);
+			Type type = method == null ? typeof(string) : method.GetParameters()[0].ParameterType;
+			value = type == typeof(string) ? words[2] : Convert.ChangeType(words[2], type, System.Globalization.CultureInfo.InvariantCulture);
+		}
+		target.SendMessage(words[1], value);
+	}
+
+	/// <summary>The layout numbers are plain values of the document stand-in: the host lays out.</summary>
+	static void Layout(string[] words)
+	{
+		PowerUI.Element element = PowerUI.UI.FindElement(words[0]);
+		if (element == null) throw new ArgumentException("no element '" + words[0] + "'");
+		typeof(PowerUI.Css.ComputedStyle).GetField(words[1]).SetValue(element.style.Computed, int.Parse(words[2]));
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("[level] " + Application.loadedLevelName + ", screen " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full screen" : " windowed"));
+		foreach (PowerUI.WorldUI ui in PowerUI.WorldUI.all)
+			Console.WriteLine("[" + ui.gameObject.name + "] " + ui.document.body.innerHTML);
+		foreach (string drawn in GUI.drawn) Console.WriteLine("[gui] " + drawn);
+	}
+}
