@@ -20,6 +20,10 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		// The app's servers are settings: they point at the stand-in servers on this machine.
+		StandInServer server = new StandInServer();
+		BookcaseSecurityHandler.serviceURL = server.url + "authenticator?";
+		AnalyticsManager.serviceURL = server.url + "analytics";
 		Scenes.Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
 		Engine.Frame();

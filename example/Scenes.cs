@@ -3,13 +3,16 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>Names the project's layers and registers every scene, in build order.</summary>
 	public static void Register()
 	{
 		LayerMask.SetLayerName(8, "2D GUI");
+		Engine.RegisterScene("Main", MainMenu);
 		Engine.RegisterScene("Tutorial", Tutorial);
+		Engine.RegisterScene("Installer", Installer);
+		Engine.RegisterScene("Bookcase", Bookcase);
 	}
 
 	static TextAsset Text(string path) { return (TextAsset)Resources.Load(path, typeof(TextAsset)); }
