@@ -6,10 +6,15 @@
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
 //   key <KeyCode>                 the key is down during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
-//   show                          print the level, the screen, every open document's body and what IMGUI drew
+//   show                          print the level, the screen, every open document's body and what IMGUI drew, and the active uGUI texts, lists, scroll views, canvas groups
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
+//   active <path> true|false      set a scene object active or not, as ticking it in the editor would ("Parent/Child"; the first name active)
+//   size <path> <w> <h>           set the size of an object's RectTransform, as the host's layout would
+//   scroll <object> <position>    drag a ScrollRect to a vertical position (0 bottom, 1 top)
+//   received                      print every request the stand-in servers received
+// In any command, {server} stands for the stand-in servers' root URL (e.g. {server}keyinfo?).
 using System;
 using System.IO;
 using System.Linq;
@@ -18,10 +23,13 @@ using UnityEngine;
 
 public static class Program
 {
+	/// <summary>The stand-in servers the app's service URLs point at.</summary>
+	public static StandInServer server;
+
 	public static int Main(string[] args)
 	{
 		// The app's servers are settings: they point at the stand-in servers on this machine.
-		StandInServer server = new StandInServer();
+		server = new StandInServer();
 		BookcaseSecurityHandler.serviceURL = server.url + "authenticator?";
 		AnalyticsManager.serviceURL = server.url + "analytics";
 		Scenes.Register();
@@ -43,6 +51,7 @@ public static class Program
 	/// <summary>Carries out one command line.</summary>
 	public static void Run(string line)
 	{
+		if (server != null) line = line.Replace("{server}", server.url);
 		string[] words = line.Split(new[] { ' ' }, 2);
 		string rest = words.Length > 1 ? words[1] : string.Empty;
 		switch (words[0])
@@ -57,8 +66,22 @@ public static class Program
 			case "layout": Layout(rest.Split(' ', '=')); break;
 			case "mouse": Input.mousePosition = new Vector3(float.Parse(rest.Split(' ')[0]), float.Parse(rest.Split(' ')[1]), 0); break;
 			case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); Input.SetAxis("Mouse ScrollWheel", 0); break;
+			case "active": FindPath(rest.Split(' ')[0]).SetActive(bool.Parse(rest.Split(' ')[1])); break;
+			case "size": FindPath(rest.Split(' ')[0]).GetComponent<RectTransform>().sizeDelta = new Vector2(float.Parse(rest.Split(' ')[1]), float.Parse(rest.Split(' ')[2])); break;
+			case "scroll": FindPath(rest.Split(' ')[0]).GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition = float.Parse(rest.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture); break;
+			case "received": lock (server.received) foreach (string r in server.received) Console.WriteLine("[server] " + r); break;
 			default: throw new ArgumentException("unknown command '" + words[0] + "'");
 		}
+	}
+
+	/// <summary>An object by path: the first name is found among the active objects, the rest below it, active or not.</summary>
+	static GameObject FindPath(string path)
+	{
+		string[] names = path.Split(new[] { '/' }, 2);
+		GameObject root = GameObject.Find(names[0]);
+		Transform found = root == null ? null : names.Length > 1 ? root.transform.Find(names[1]) : root.transform;
+		if (found == null) throw new ArgumentException("no object '" + path + "'");
+		return found.gameObject;
 	}
 
 	static void Click(string idOrAction)
@@ -99,5 +122,9 @@ public static class Program
 		foreach (PowerUI.WorldUI ui in PowerUI.WorldUI.all)
 			Console.WriteLine("[" + ui.gameObject.name + "] " + ui.document.body.innerHTML);
 		foreach (string drawn in GUI.drawn) Console.WriteLine("[gui] " + drawn);
+		foreach (UnityEngine.UI.Text t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text))) Console.WriteLine("[text " + t.transform.parent.name + "/" + t.name + "] " + t.text);
+		foreach (UnityEngine.UI.VerticalLayoutGroup l in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.VerticalLayoutGroup))) Console.WriteLine("[list " + l.name + "] height " + l.GetComponent<RectTransform>().rect.height + ", spacing " + l.spacing);
+		foreach (UnityEngine.UI.ScrollRect s in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.ScrollRect))) Console.WriteLine("[scroll " + s.name + "] vertical " + s.verticalNormalizedPosition);
+		foreach (CanvasGroup g in UnityEngine.Object.FindObjectsOfType(typeof(CanvasGroup))) Console.WriteLine("[group " + g.name + "] alpha " + g.alpha + (g.interactable ? ", interactable" : ", not interactable"));
 	}
 }
