@@ -6,14 +6,19 @@
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
 //   key <KeyCode>                 the key is down during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
-//   show                          print the level, the screen, every open document's body and what IMGUI drew
+//   show                          print the level, the screen, every open document's body, what IMGUI drew,
+//                                 the active uGUI texts, the main window (user32 stand-in) and the URLs,
+//                                 page scripts and quits recorded by the engine stand-in
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
+// The Installer is started with its package zip, install folder and result file:
+//   Installer [<package.zip> [<installFolder> [<outputFile>]]]
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 public static class Program
@@ -24,6 +29,9 @@ public static class Program
 		StandInServer server = new StandInServer();
 		BookcaseSecurityHandler.serviceURL = server.url + "authenticator?";
 		AnalyticsManager.serviceURL = server.url + "analytics";
+		if (args.Length > 1) Scenes.installerPackage = args[1];
+		if (args.Length > 2) Scenes.installerFolder = args[2];
+		if (args.Length > 3) InstallerService.outputFilePath = args[3];
 		Scenes.Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
 		Engine.Frame();
@@ -99,5 +107,12 @@ public static class Program
 		foreach (PowerUI.WorldUI ui in PowerUI.WorldUI.all)
 			Console.WriteLine("[" + ui.gameObject.name + "] " + ui.document.body.innerHTML);
 		foreach (string drawn in GUI.drawn) Console.WriteLine("[gui] " + drawn);
+		foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text))) Console.WriteLine("[" + text.name + "] " + text.text);
+		foreach (string call in Application.recordedCalls) Console.WriteLine("[call] " + call);
+		int[] rect = new int[4];
+		GetWindowRect(XProcess.current.mainWindowHandle, rect);
+		Console.WriteLine("[window] " + (XProcess.current.IsMinimized() ? "minimized" : "not minimized") + ", at " + rect[0] + "," + rect[1] + " " + (rect[2] - rect[0]) + "x" + (rect[3] - rect[1]));
 	}
+
+	[DllImport("user32")] static extern bool GetWindowRect(IntPtr hWnd, int[] rect);
 }

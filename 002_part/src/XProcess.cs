@@ -63,13 +63,23 @@ public class XProcess {
 		Maximized,
 	}
 
+	[System.Runtime.InteropServices.DllImport("user32")]
+	private static extern bool ShowWindow(System.IntPtr hWnd, int nCmdShow);
+	[System.Runtime.InteropServices.DllImport("user32")]
+	private static extern bool SetForegroundWindow(System.IntPtr hWnd);
+	[System.Runtime.InteropServices.DllImport("user32")]
+	private static extern bool IsIconic(System.IntPtr hWnd);
+
 	public void SetWindowMode(WindowMode mode) {
+		// SW_RESTORE, SW_MINIMIZE, SW_MAXIMIZE
+		ShowWindow(mainWindowHandle, mode == WindowMode.Minimized ? 6 : mode == WindowMode.Maximized ? 3 : 9);
 	}
 
 	public void Focus() {
+		SetForegroundWindow(mainWindowHandle);
 	}
 
 	public bool IsMinimized() {
-		return false;
+		return IsIconic(mainWindowHandle);
 	}
 }
