@@ -71,7 +71,7 @@ public class XProcess {
 	private static extern bool IsIconic(System.IntPtr hWnd);
 
 	public void SetWindowMode(WindowMode mode) {
-		// SW_RESTORE, SW_MINIMIZE, SW_MAXIMIZE
+		// SW_MINIMIZE, SW_MAXIMIZE, else SW_RESTORE
 		ShowWindow(mainWindowHandle, mode == WindowMode.Minimized ? 6 : mode == WindowMode.Maximized ? 3 : 9);
 	}
 
