@@ -6,7 +6,9 @@
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
 //   key <KeyCode>                 the key is down during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
-//   show                          print the level, the screen, every open document's body and what IMGUI drew, and the active uGUI texts, lists, scroll views, canvas groups
+//   show                          print the level, the screen, every open document's body, what IMGUI drew,
+//                                 the active uGUI texts, lists, scroll views and canvas groups, the main
+//                                 window (user32 stand-in) and the URLs, page scripts and quits recorded
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
@@ -15,10 +17,13 @@
 //   scroll <object> <position>    drag a ScrollRect to a vertical position (0 bottom, 1 top)
 //   received                      print every request the stand-in servers received
 // In any command, {server} stands for the stand-in servers' root URL (e.g. {server}keyinfo?).
+// The Installer is started with its package zip, install folder and result file:
+//   Installer [<package.zip> [<installFolder> [<outputFile>]]]
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 public static class Program
@@ -32,6 +37,9 @@ public static class Program
 		server = new StandInServer();
 		BookcaseSecurityHandler.serviceURL = server.url + "authenticator?";
 		AnalyticsManager.serviceURL = server.url + "analytics";
+		if (args.Length > 1) Scenes.installerPackage = args[1];
+		if (args.Length > 2) Scenes.installerFolder = args[2];
+		if (args.Length > 3) InstallerService.outputFilePath = args[3];
 		Scenes.Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
 		Engine.Frame();
@@ -126,5 +134,11 @@ public static class Program
 		foreach (UnityEngine.UI.VerticalLayoutGroup l in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.VerticalLayoutGroup))) Console.WriteLine("[list " + l.name + "] height " + l.GetComponent<RectTransform>().rect.height + ", spacing " + l.spacing);
 		foreach (UnityEngine.UI.ScrollRect s in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.ScrollRect))) Console.WriteLine("[scroll " + s.name + "] vertical " + s.verticalNormalizedPosition);
 		foreach (CanvasGroup g in UnityEngine.Object.FindObjectsOfType(typeof(CanvasGroup))) Console.WriteLine("[group " + g.name + "] alpha " + g.alpha + (g.interactable ? ", interactable" : ", not interactable"));
+		foreach (string call in Application.recordedCalls) Console.WriteLine("[call] " + call);
+		int[] rect = new int[4];
+		GetWindowRect(XProcess.current.mainWindowHandle, rect);
+		Console.WriteLine("[window] " + (XProcess.current.IsMinimized() ? "minimized" : "not minimized") + ", at " + rect[0] + "," + rect[1] + " " + (rect[2] - rect[0]) + "x" + (rect[3] - rect[1]));
 	}
+
+	[DllImport("user32")] static extern bool GetWindowRect(IntPtr hWnd, int[] rect);
 }
