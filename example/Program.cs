@@ -4,12 +4,14 @@
 //   frames N                      run N frames
 //   click <id-or-action>          press and release the mouse on a document element
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
-//   key <KeyCode>                 the key is down during the next frame
+//   key <KeyCode>[+<KeyCode>...]  the keys are down together during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
 //   show                          print the level, the screen, every open document's body and what IMGUI drew
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
+//   layout <id>                   print the layout numbers of an element (ScrollTop, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
+//   screen <width> <height>       resize the window (a width under the height is portrait)
 using System;
 using System.IO;
 using System.Linq;
@@ -50,13 +52,14 @@ public static class Program
 			case "frames": Engine.Frames(int.Parse(rest)); break;
 			case "click": Click(rest); break;
 			case "send": Send(rest.Split(new[] { ' ' }, 3)); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+			case "key": foreach (string key in rest.Split('+')) Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key)); break;
 			case "type": GUI.QueueType(rest); break;
 			case "gui": GUI.QueueButton(rest); break;
 			case "show": Show(); break;
 			case "layout": Layout(rest.Split(' ', '=')); break;
 			case "mouse": Input.mousePosition = new Vector3(float.Parse(rest.Split(' ')[0]), float.Parse(rest.Split(' ')[1]), 0); break;
 			case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); Input.SetAxis("Mouse ScrollWheel", 0); break;
+			case "screen": Screen.SetResolution(int.Parse(rest.Split(' ')[0]), int.Parse(rest.Split(' ')[1]), Screen.fullScreen); break;
 			default: throw new ArgumentException("unknown command '" + words[0] + "'");
 		}
 	}
@@ -90,6 +93,7 @@ public static class Program
 	{
 		PowerUI.Element element = PowerUI.UI.FindElement(words[0]);
 		if (element == null) throw new ArgumentException("no element '" + words[0] + "'");
+		if (words.Length == 1) { Console.WriteLine("[layout] " + string.Join(" ", typeof(PowerUI.Css.ComputedStyle).GetFields().Select(f => f.Name + "=" + f.GetValue(element.style.Computed)))); return; }
 		typeof(PowerUI.Css.ComputedStyle).GetField(words[1]).SetValue(element.style.Computed, int.Parse(words[2]));
 	}
 

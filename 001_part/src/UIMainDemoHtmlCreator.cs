@@ -178,7 +178,7 @@ public class UIMainDemoHtmlCreator: MonoBehaviour,UIMainHtmlCreatorProtocol{
 							PlayerPrefs.SetString(sceneName,"disabled");
 						}
 						PlayerPrefs.Save ();
-						purchasableItems.Add(sceneName,pItem);
+						purchasableItems[sceneName] = pItem;
 					}
 				}
 				else{
@@ -195,7 +195,7 @@ public class UIMainDemoHtmlCreator: MonoBehaviour,UIMainHtmlCreatorProtocol{
 							PlayerPrefs.SetString(sceneName,"disabled");
 						}
 						PlayerPrefs.Save ();
-						purchasableItems.Add(sceneName,pItem);
+						purchasableItems[sceneName] = pItem;
 					}
 				}
 

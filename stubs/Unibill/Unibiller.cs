@@ -48,11 +48,9 @@ public static class Unibiller
 	public static PurchasableItem[] AllPurchasableItems { get { return items ?? new PurchasableItem[0]; } }
 
 	/// <summary>Reads the inventory and raises onBillerReady: SUCCESS, or CRITICAL_ERROR when there is no
-	/// inventory file. Once it has succeeded the biller stays ready and later calls do nothing, as the
-	/// app's callers expect readiness to be told once a run (they add the items to a static dictionary).</summary>
+	/// inventory file. Every call does so again (the app initialises on each visit to its menu).</summary>
 	public static void Initialise()
 	{
-		if (items != null) return;
 		TextAsset inventory = Resources.Load("unibillInventory", typeof(TextAsset)) as TextAsset;
 		if (inventory == null)
 		{
