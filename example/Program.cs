@@ -4,14 +4,16 @@
 //   frames N                      run N frames
 //   click <id-or-action>          press and release the mouse on a document element
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
-//   key <KeyCode>                 the key is down during the next frame
+//   key <KeyCode>[+<KeyCode>...]  the keys are down together during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
 //   show                          print the level, the screen, every open document's body, what IMGUI drew,
 //                                 the active uGUI texts, lists, scroll views and canvas groups, the main
 //                                 window (user32 stand-in) and the URLs, page scripts and quits recorded
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
+//   layout <id>                   print the layout numbers of an element (ScrollTop, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
+//   screen <width> <height>       resize the window (a width under the height is portrait)
 //   active <path> true|false      set a scene object active or not, as ticking it in the editor would ("Parent/Child"; the first name active)
 //   size <path> <w> <h>           set the size of an object's RectTransform, as the host's layout would
 //   scroll <object> <position>    drag a ScrollRect to a vertical position (0 bottom, 1 top)
@@ -67,7 +69,7 @@ public static class Program
 			case "frames": Engine.Frames(int.Parse(rest)); break;
 			case "click": Click(rest); break;
 			case "send": Send(rest.Split(new[] { ' ' }, 3)); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+			case "key": foreach (string key in rest.Split('+')) Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key)); break;
 			case "type": GUI.QueueType(rest); break;
 			case "gui": GUI.QueueButton(rest); break;
 			case "show": Show(); break;
@@ -78,6 +80,7 @@ public static class Program
 			case "size": FindPath(rest.Split(' ')[0]).GetComponent<RectTransform>().sizeDelta = new Vector2(float.Parse(rest.Split(' ')[1]), float.Parse(rest.Split(' ')[2])); break;
 			case "scroll": FindPath(rest.Split(' ')[0]).GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition = float.Parse(rest.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture); break;
 			case "received": lock (server.received) foreach (string r in server.received) Console.WriteLine("[server] " + r); break;
+			case "screen": Screen.SetResolution(int.Parse(rest.Split(' ')[0]), int.Parse(rest.Split(' ')[1]), Screen.fullScreen); break;
 			default: throw new ArgumentException("unknown command '" + words[0] + "'");
 		}
 	}
@@ -121,6 +124,7 @@ public static class Program
 	{
 		PowerUI.Element element = PowerUI.UI.FindElement(words[0]);
 		if (element == null) throw new ArgumentException("no element '" + words[0] + "'");
+		if (words.Length == 1) { Console.WriteLine("[layout] " + string.Join(" ", typeof(PowerUI.Css.ComputedStyle).GetFields().Select(f => f.Name + "=" + f.GetValue(element.style.Computed)))); return; }
 		typeof(PowerUI.Css.ComputedStyle).GetField(words[1]).SetValue(element.style.Computed, int.Parse(words[2]));
 	}
 

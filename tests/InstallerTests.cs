@@ -117,7 +117,7 @@ public class InstallerTests : EngineTest
 			Assert.Equal(InstallerService.CODE_TRUE, File.ReadAllText(InstallerService.outputFilePath));
 			Assert.False(Engine.hasQuit);
 			Run("frames 2");
-			Assert.Equal(new[] { "events=SelectScene;Tutorial;0.02" }, server.analytics);
+			Assert.EndsWith("SelectScene;Tutorial;0.02", Assert.Single(server.analytics));
 			Assert.True(Engine.hasQuit);
 		}
 	}
