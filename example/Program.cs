@@ -6,10 +6,18 @@
 //   send <object> <method> [arg]  SendMessage to a scene object, as an NGUI button or the engine would
 //   key <KeyCode>                 the key is down during the next frame
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
-//   show                          print the level, the screen, every open document's body and what IMGUI drew
+//   show                          print the level, the screen, every open document's body, what IMGUI drew, Java plugin calls
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
+//   press / release               hold mouse button 0 down / let it go, from the next frame (with mouse: press and drag a collider)
+//   guiclick <x> <y> [clicks]     IMGUI: a mouse down at a GUI point (pixels from the top left); 2 clicks is a double click
+//   platform <RuntimePlatform>    the platform the player reports (Android, WindowsEditor, ...)
+//   activate <parent>/<child>     set an inactive scene object active, as a lesson script would
+//   carry <Class> [field=value]   a new object with that script, kept when a level loads, as the main menu makes its helpers
+//   call <Class>.<Method> [args]  call a public static method ("$" is the last result, "~" persistentDataPath, "x,y,z" a
+//                                 vector, text as bytes) and print what it returns (an object as XML)
+//   inspect <object>              print an object's place, children and its components' public values
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +32,7 @@ public static class Program
 		StandInServer server = new StandInServer();
 		BookcaseSecurityHandler.serviceURL = server.url + "authenticator?";
 		AnalyticsManager.serviceURL = server.url + "analytics";
+		Directory.CreateDirectory(Application.persistentDataPath); // the player makes it, as Unity's does
 		Scenes.Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
 		Engine.Frame();
@@ -57,6 +66,14 @@ public static class Program
 			case "layout": Layout(rest.Split(' ', '=')); break;
 			case "mouse": Input.mousePosition = new Vector3(float.Parse(rest.Split(' ')[0]), float.Parse(rest.Split(' ')[1]), 0); break;
 			case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); Engine.Frame(); Input.SetAxis("Mouse ScrollWheel", 0); break;
+			case "press": Input.SetKey(KeyCode.Mouse0, true); break;
+			case "release": Input.SetKey(KeyCode.Mouse0, false); break;
+			case "guiclick": GuiClick(rest.Split(' ')); break;
+			case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), rest); break;
+			case "activate": Find(rest).SetActive(true); break;
+			case "carry": Carry(rest.Split(' ')); break;
+			case "call": Call(rest.Split(' ')); break;
+			case "inspect": Inspect(Find(rest)); break;
 			default: throw new ArgumentException("unknown command '" + words[0] + "'");
 		}
 	}
@@ -99,5 +116,81 @@ public static class Program
 		foreach (PowerUI.WorldUI ui in PowerUI.WorldUI.all)
 			Console.WriteLine("[" + ui.gameObject.name + "] " + ui.document.body.innerHTML);
 		foreach (string drawn in GUI.drawn) Console.WriteLine("[gui] " + drawn);
+		foreach (string call in AndroidJavaClass.calls) Console.WriteLine("[java] " + call);
+	}
+
+	static void GuiClick(string[] words) { GUI.QueueClick(new Vector2(float.Parse(words[0]), float.Parse(words[1])), words.Length > 2 ? int.Parse(words[2]) : 1); }
+
+	/// <summary>An object by name or path; an inactive one is found under its active parent ("Parent/Child").</summary>
+	static GameObject Find(string path)
+	{
+		int slash = path.IndexOf('/');
+		GameObject parent = slash > 0 ? GameObject.Find(path.Substring(0, slash)) : null;
+		Transform child = parent == null ? null : parent.transform.Find(path.Substring(slash + 1));
+		GameObject found = GameObject.Find(path) ?? (child == null ? null : child.gameObject);
+		if (found == null) throw new ArgumentException("no object '" + path + "'");
+		return found;
+	}
+
+	static void Carry(string[] words)
+	{
+		Component script = new GameObject(words[0]).AddComponent(words[0]);
+		foreach (string pair in words.Skip(1))
+		{
+			FieldInfo field = script.GetType().GetField(pair.Substring(0, pair.IndexOf('=')));
+			field.SetValue(script, Value(pair.Substring(pair.IndexOf('=') + 1), field.FieldType));
+		}
+		UnityEngine.Object.DontDestroyOnLoad(script);
+	}
+
+	static object last;
+	static object Value(string text, Type type)
+	{
+		if (text == "$") return last;
+		if (text.StartsWith("~")) text = Application.persistentDataPath + text.Substring(1);
+		if (type == typeof(byte[])) return System.Text.Encoding.UTF8.GetBytes(text);
+		float[] v = type == typeof(Vector3) ? text.Split(',').Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).Concat(new float[3]).ToArray() : null;
+		if (v != null) return new Vector3(v[0], v[1], v[2]);
+		return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	static void Call(string[] words)
+	{
+		int dot = words[0].LastIndexOf('.');
+		string name = words[0].Substring(0, dot);
+		Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+		MethodInfo method = type == null ? null : type.GetMethods().FirstOrDefault(m => m.IsStatic && m.Name == words[0].Substring(dot + 1) && m.GetParameters().Length == words.Length - 1);
+		if (method == null) throw new ArgumentException("no static method '" + words[0] + "' taking " + (words.Length - 1) + " arguments");
+		try { last = method.Invoke(null, method.GetParameters().Select((p, i) => Value(words[i + 1], p.ParameterType)).ToArray()); }
+		catch (TargetInvocationException e) { throw e.InnerException; }
+		if (method.ReturnType == typeof(void)) return;
+		if (last == null || last is string || last.GetType().IsPrimitive || last is UnityEngine.Object) Console.WriteLine("= " + (last ?? "null") + (last is UnityEngine.Object ? Values(last) : ""));
+		else { new System.Xml.Serialization.XmlSerializer(last.GetType()).Serialize(Console.Out, last); Console.WriteLine(); }
+	}
+
+	static void Inspect(GameObject go)
+	{
+		Transform t = go.transform;
+		Console.WriteLine("[" + go.name + "] " + (go.activeSelf ? "active" : "inactive") + ", position " + t.position + ", forward " + t.forward + ", scale " + t.localScale
+			+ ", children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			if (c is Transform) continue;
+			LineRenderer line = c as LineRenderer;
+			Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b ? " enabled=" + b.enabled : "") + Values(c)
+				+ (line == null ? "" : " points " + string.Join(" ", Enumerable.Range(0, line.positionCount).Select(i => line.GetPosition(i)))));
+		}
+	}
+
+	/// <summary>Public fields and properties, those of every object and component left out; an asset with its own values, an array as its length.</summary>
+	static string Values(object o)
+	{
+		Type[] common = { typeof(UnityEngine.Object), typeof(Component), typeof(Behaviour) };
+		return string.Concat(o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !common.Contains(f.DeclaringType)).Select(f => Describe(f.Name, f.GetValue(o)))
+			.Concat(o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => !common.Contains(p.DeclaringType) && p.GetIndexParameters().Length == 0).Select(p => Describe(p.Name, p.GetValue(o)))));
+	}
+	static string Describe(string name, object v)
+	{
+		return " " + name + "=" + (v is Array a ? v.GetType().GetElementType().Name + "[" + a.Length + "]" : v is Mesh || v is Material ? "{" + Values(v) + " }" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
 	}
 }

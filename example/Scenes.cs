@@ -54,5 +54,6 @@ public static partial class Scenes
 		right.keyInfoEditorSkin = new GUISkin();
 		right.keyInfoEditorFonts = new Font[0];
 		html.gameObject.AddComponent<MessageHtmlHelper>();
+		TutorialExtras(camera);
 	}
 }

@@ -218,8 +218,8 @@ public class Graphic3DTest : MonoBehaviour {
 		}
 		cnt = 0;
 		// Each quad becomes two triangles that share the diagonal from (ix, iy+1) to (ix+1, iy).
-		for (int iy = 0; iy < 20; iy++) {
-			for (int ix = 0; ix < 20; ix++) {
+		for (int iy = 0; iy < gridSizeY - 1; iy++) {
+			for (int ix = 0; ix < gridSizeX - 1; ix++) {
 				tris[cnt] = iy * gridSizeX + ix;
 				tris[cnt + 1] = (iy + 1) * gridSizeX + ix;
 				tris[cnt + 2] = iy * gridSizeX + ix + 1;

@@ -67,6 +67,7 @@ public class GraphicPloter : MonoBehaviour {
 	/// removes them.
 	/// </summary>
 	public void ResetLines(int numberOfLines, Material[] ms) {
+		Initialize();
 		lines = new LineRenderer[numberOfLines];
 		dotsCount = new int[numberOfLines];
 		

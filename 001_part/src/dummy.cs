@@ -25,6 +25,7 @@ public class dummy : MonoBehaviour {
 		gp.markSize = 0.1f;
 		gp.axisNames = new string[]{"t", "S"};
 		gp.axisPivots = new UIWidget.Pivot[]{UIWidget.Pivot.BottomRight, UIWidget.Pivot.TopRight};
+		gp.fontScale = new float[]{0.5f, 0.5f, 0.5f};
 		gp.DrawCoords (m3);
 	}
 }
