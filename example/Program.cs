@@ -8,19 +8,26 @@
 //   type <text> / gui <label>     IMGUI: type into the focused field / press the button with that label
 //   show                          print the level, the screen, every open document's body, what IMGUI drew,
 //                                 the active uGUI texts, lists, scroll views and canvas groups, the main
-//                                 window (user32 stand-in) and the URLs, page scripts and quits recorded
+//                                 window (user32 stand-in), the URLs, page scripts and quits recorded and Java plugin calls
 //   layout <id> <Number>=<value>  set a layout number of an element (ContentHeight, PixelWidth, ...)
 //   layout <id>                   print the layout numbers of an element (ScrollTop, ...)
 //   mouse <x> <y>                 put the pointer at a screen point (pixels from the bottom left)
 //   wheel <amount>                turn the mouse wheel during the next frame
 //   screen <width> <height>       resize the window (a width under the height is portrait)
-//   active <path> true|false      set a scene object active or not, as ticking it in the editor would ("Parent/Child"; the first name active)
+//   active <path> true|false      set a scene object active or not, as ticking it in the editor or a lesson script would ("Parent/Child"; the first name active)
 //   size <path> <w> <h>           set the size of an object's RectTransform, as the host's layout would
 //   scroll <object> <position>    drag a ScrollRect to a vertical position (0 bottom, 1 top)
 //   received                      print every request the stand-in servers received
 // In any command, {server} stands for the stand-in servers' root URL (e.g. {server}keyinfo?).
 // The Installer is started with its package zip, install folder and result file:
 //   Installer [<package.zip> [<installFolder> [<outputFile>]]]
+//   press / release               hold mouse button 0 down / let it go, from the next frame (with mouse: press and drag a collider)
+//   guiclick <x> <y> [clicks]     IMGUI: a mouse down at a GUI point (pixels from the top left); 2 clicks is a double click
+//   platform <RuntimePlatform>    the platform the player reports (Android, WindowsEditor, ...)
+//   carry <Class> [field=value]   a new object with that script, kept when a level loads, as the main menu makes its helpers
+//   call <Class>.<Method> [args]  call a public static method ("$" is the last result, "~" persistentDataPath, "x,y,z" a
+//                                 vector, text as bytes) and print what it returns (an object as XML)
+//   inspect <object>              print an object's place, children and its components' public values
 using System;
 using System.IO;
 using System.Linq;
@@ -42,6 +49,7 @@ public static class Program
 		if (args.Length > 1) Scenes.installerPackage = args[1];
 		if (args.Length > 2) Scenes.installerFolder = args[2];
 		if (args.Length > 3) InstallerService.outputFilePath = args[3];
+		Directory.CreateDirectory(Application.persistentDataPath); // the player makes it, as Unity's does
 		Scenes.Register();
 		Application.LoadLevel(args.Length > 0 ? args[0] : "Main");
 		Engine.Frame();
@@ -81,6 +89,13 @@ public static class Program
 			case "scroll": FindPath(rest.Split(' ')[0]).GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition = float.Parse(rest.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture); break;
 			case "received": lock (server.received) foreach (string r in server.received) Console.WriteLine("[server] " + r); break;
 			case "screen": Screen.SetResolution(int.Parse(rest.Split(' ')[0]), int.Parse(rest.Split(' ')[1]), Screen.fullScreen); break;
+			case "press": Input.SetKey(KeyCode.Mouse0, true); break;
+			case "release": Input.SetKey(KeyCode.Mouse0, false); break;
+			case "guiclick": GuiClick(rest.Split(' ')); break;
+			case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), rest); break;
+			case "carry": Carry(rest.Split(' ')); break;
+			case "call": Call(rest.Split(' ')); break;
+			case "inspect": Inspect(FindPath(rest)); break;
 			default: throw new ArgumentException("unknown command '" + words[0] + "'");
 		}
 	}
@@ -142,6 +157,71 @@ public static class Program
 		int[] rect = new int[4];
 		GetWindowRect(XProcess.current.mainWindowHandle, rect);
 		Console.WriteLine("[window] " + (XProcess.current.IsMinimized() ? "minimized" : "not minimized") + ", at " + rect[0] + "," + rect[1] + " " + (rect[2] - rect[0]) + "x" + (rect[3] - rect[1]));
+		foreach (string call in AndroidJavaClass.calls) Console.WriteLine("[java] " + call);
+	}
+
+	static void GuiClick(string[] words) { GUI.QueueClick(new Vector2(float.Parse(words[0]), float.Parse(words[1])), words.Length > 2 ? int.Parse(words[2]) : 1); }
+
+	static void Carry(string[] words)
+	{
+		Component script = new GameObject(words[0]).AddComponent(words[0]);
+		foreach (string pair in words.Skip(1))
+		{
+			FieldInfo field = script.GetType().GetField(pair.Substring(0, pair.IndexOf('=')));
+			field.SetValue(script, Value(pair.Substring(pair.IndexOf('=') + 1), field.FieldType));
+		}
+		UnityEngine.Object.DontDestroyOnLoad(script);
+	}
+
+	static object last;
+	static object Value(string text, Type type)
+	{
+		if (text == "$") return last;
+		if (text.StartsWith("~")) text = Application.persistentDataPath + text.Substring(1);
+		if (type == typeof(byte[])) return System.Text.Encoding.UTF8.GetBytes(text);
+		float[] v = type == typeof(Vector3) ? text.Split(',').Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).Concat(new float[3]).ToArray() : null;
+		if (v != null) return new Vector3(v[0], v[1], v[2]);
+		return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	static void Call(string[] words)
+	{
+		int dot = words[0].LastIndexOf('.');
+		string name = words[0].Substring(0, dot);
+		Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+		MethodInfo method = type == null ? null : type.GetMethods().FirstOrDefault(m => m.IsStatic && m.Name == words[0].Substring(dot + 1) && m.GetParameters().Length == words.Length - 1);
+		if (method == null) throw new ArgumentException("no static method '" + words[0] + "' taking " + (words.Length - 1) + " arguments");
+		try { last = method.Invoke(null, method.GetParameters().Select((p, i) => Value(words[i + 1], p.ParameterType)).ToArray()); }
+		catch (TargetInvocationException e) { throw e.InnerException; }
+		if (method.ReturnType == typeof(void)) return;
+		if (last == null || last is string || last.GetType().IsPrimitive || last is UnityEngine.Object) Console.WriteLine("= " + (last ?? "null") + (last is UnityEngine.Object ? Values(last) : ""));
+		else { new System.Xml.Serialization.XmlSerializer(last.GetType()).Serialize(Console.Out, last); Console.WriteLine(); }
+	}
+
+	static void Inspect(GameObject go)
+	{
+		Transform t = go.transform;
+		Console.WriteLine("[" + go.name + "] " + (go.activeSelf ? "active" : "inactive") + ", position " + t.position + ", forward " + t.forward + ", scale " + t.localScale
+			+ ", children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			if (c is Transform) continue;
+			LineRenderer line = c as LineRenderer;
+			Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b ? " enabled=" + b.enabled : "") + Values(c)
+				+ (line == null ? "" : " points " + string.Join(" ", Enumerable.Range(0, line.positionCount).Select(i => line.GetPosition(i)))));
+		}
+	}
+
+	/// <summary>Public fields and properties, those of every object and component left out; an asset with its own values, an array as its length.</summary>
+	static string Values(object o)
+	{
+		Type[] common = { typeof(UnityEngine.Object), typeof(Component), typeof(Behaviour) };
+		return string.Concat(o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !common.Contains(f.DeclaringType)).Select(f => Describe(f.Name, f.GetValue(o)))
+			.Concat(o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => !common.Contains(p.DeclaringType) && p.GetIndexParameters().Length == 0).Select(p => Describe(p.Name, p.GetValue(o)))));
+	}
+	static string Describe(string name, object v)
+	{
+		return " " + name + "=" + (v is Array a ? v.GetType().GetElementType().Name + "[" + a.Length + "]" : v is Mesh || v is Material ? "{" + Values(v) + " }" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	[DllImport("user32")] static extern bool GetWindowRect(IntPtr hWnd, int[] rect);
