@@ -149,7 +149,7 @@ public static class Program
 		foreach (PowerUI.WorldUI ui in PowerUI.WorldUI.all)
 			Console.WriteLine("[" + ui.gameObject.name + "] " + ui.document.body.innerHTML);
 		foreach (string drawn in GUI.drawn) Console.WriteLine("[gui] " + drawn);
-		foreach (UnityEngine.UI.Text t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text))) Console.WriteLine("[text " + t.transform.parent.name + "/" + t.name + "] " + t.text);
+		foreach (UnityEngine.UI.Text t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text))) Console.WriteLine("[text " + (t.transform.parent == null ? "" : t.transform.parent.name + "/") + t.name + "] " + t.text);
 		foreach (UnityEngine.UI.VerticalLayoutGroup l in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.VerticalLayoutGroup))) Console.WriteLine("[list " + l.name + "] height " + l.GetComponent<RectTransform>().rect.height + ", spacing " + l.spacing);
 		foreach (UnityEngine.UI.ScrollRect s in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.ScrollRect))) Console.WriteLine("[scroll " + s.name + "] vertical " + s.verticalNormalizedPosition);
 		foreach (CanvasGroup g in UnityEngine.Object.FindObjectsOfType(typeof(CanvasGroup))) Console.WriteLine("[group " + g.name + "] alpha " + g.alpha + (g.interactable ? ", interactable" : ", not interactable"));
