@@ -27,11 +27,9 @@ namespace UnityEngine
 		/// <summary>The player's platform; the host may set another.</summary>
 		public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-		public static bool isPlaying { get { return true; } }
 		/// <summary>The stand-in cannot vouch for a build, so it never calls one genuine.</summary>
 		public static bool genuine { get { return false; } }
 		public static string absoluteURL { get { return string.Empty; } }
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		/// <summary>Where the application keeps its files; the host may point it elsewhere.</summary>
 		public static string persistentDataPath
 		{
@@ -42,7 +40,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get { return levelName; } }
 		public static int loadedLevel { get { return levelIndex; } }
-		public static bool isLoadingLevel { get { return false; } }
 		internal static void SetLoadedLevel(string name, int index) { levelName = name; levelIndex = index; }
 		internal static void Reset() { levelName = string.Empty; levelIndex = -1; recordedCalls.Clear(); AndroidJavaClass.calls.Clear(); platform = RuntimePlatform.WindowsPlayer; }
 
@@ -90,8 +87,6 @@ namespace UnityEngine
 		{
 			get { return BitConverter.ToString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).Replace("-", "").ToLowerInvariant(); }
 		}
-		public static string deviceModel { get { return Environment.OSVersion.ToString(); } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Time
@@ -102,10 +97,8 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static int frameCount { get { return frame; } }
 		public static float deltaTime { get { return frameStep * timeScale; } }
-		public static float unscaledDeltaTime { get { return frameStep; } }
 		public static float time { get { return frame * frameStep; } }
 		public static float realtimeSinceStartup { get { return frame * frameStep; } }
-		public static float timeSinceLevelLoad { get { return frame * frameStep; } }
 		internal static void Advance() { frame++; }
 		internal static void Reset() { frame = 0; timeScale = 1f; }
 	}
@@ -119,7 +112,6 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogException(Exception e) { Write(LogType.Exception, e); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		static void Write(LogType type, object message)
 		{
 			string text = message == null ? "Null" : Convert.ToString(message, CultureInfo.InvariantCulture);
@@ -158,8 +150,6 @@ namespace UnityEngine
 			File.WriteAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void SetString(string key, string value) { Values[key] = "s" + value; }
 		public static void SetInt(string key, int value) { Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture); }

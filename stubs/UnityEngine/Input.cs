@@ -18,11 +18,9 @@ namespace UnityEngine
 		/// <summary>The window's size in pixels; the host may set it.</summary>
 		public static int width = 1024, height = 768;
 		public static bool fullScreen;
-		public static float dpi = 96;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		/// <summary>The resolutions the display offers; the host may set others.</summary>
 		public static Resolution[] resolutions = new[] { Res(800, 600), Res(1024, 768), Res(1280, 720), Res(1366, 768), Res(1920, 1080) };
-		public static Resolution currentResolution { get { return Res(width, height); } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		static Resolution Res(int w, int h) { return new Resolution { width = w, height = h, refreshRate = 60 }; }
 	}
@@ -61,14 +59,12 @@ namespace UnityEngine
 			mousePosition = Vector3.zero;
 		}
 
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 	}
 }

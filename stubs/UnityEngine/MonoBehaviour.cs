@@ -56,7 +56,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		public bool allowSceneActivation = true;
 		public float progress { get { return done ? 1f : 0.9f * Mathf.Clamp01((Time.frameCount - startFrame) / 4f); } }
 		public bool isDone { get { return done; } }
 		internal int startFrame = Time.frameCount;

@@ -104,7 +104,6 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy) Engine.Message(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
 	}
 
 	public sealed class GameObject : Object
@@ -189,7 +188,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return Engine.Objects().FirstOrDefault(go => go.activeInHierarchy && go.tag == tag); }
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	/// <summary>A box in its object's space: center and size scale, turn and move with the transform.</summary>

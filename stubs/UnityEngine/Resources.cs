@@ -69,6 +69,5 @@ namespace UnityEngine
 		/// <summary>For the host: names a user layer (8 to 31), as the project's settings would.</summary>
 		public static void SetLayerName(int layer, string name) { names[layer] = name; }
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return names[layer] ?? string.Empty; }
 	}
 }

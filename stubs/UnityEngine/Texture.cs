@@ -38,10 +38,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
 
 		/// <summary>Copies a block of RenderTexture.active (else of the screen) to (destX, destY); nothing is rendered, so the pixels copied are blank.</summary>

@@ -78,7 +78,6 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return HttpUtility.UrlEncode(s, Encoding.UTF8); }
-		public static string UnEscapeURL(string s) { return HttpUtility.UrlDecode(s, Encoding.UTF8); }
 	}
 
 	/// <summary>Fields to post: URL-encoded, or multipart once binary data is added.</summary>
