@@ -209,16 +209,15 @@ public class ConnectionTests : EngineTest
 	[Fact]
 	public void TextRequestsGetOrPostAndPersistentRetries()
 	{
-		using (Loopback server = new Loopback())
+		using (StandInServer server = new StandInServer())
 		{
 			List<string> answers = new List<string>();
-			int failures = 0;
-			server.reply = r => r.Contains("fail") && failures++ < 2 ? null : "answer to " + r;
-			new XConnection(server.url + "get", null, XConnection.Mode.None, (XConnection.DataText)((text, error) => answers.Add(text + "|" + error)));
-			new XConnection(server.url + "post", new Dictionary<string, string> { { "k", "v w" } }, XConnection.Mode.None, (XConnection.DataText)((text, error) => answers.Add(text)));
-			new XConnection(server.url + "fail", new Dictionary<string, string>(), XConnection.Mode.Persistent, (XConnection.DataText)((text, error) => answers.Add(error ?? "ok")));
-			Engine.Frames(5);
-			Assert.Equal(new[] { "answer to GET /get|", "answer to POST /post k=v+w", "404 Not Found", "404 Not Found", "ok" }, answers);
+			new XConnection(server.url + "authenticator", null, XConnection.Mode.None, (XConnection.DataText)((text, error) => answers.Add(text + "|" + error)));
+			new XConnection(server.url + "analytics", new Dictionary<string, string> { { "k", "v w" } }, XConnection.Mode.None, (XConnection.DataText)((text, error) => answers.Add(text)));
+			new XConnection(server.url + "missing", new Dictionary<string, string>(), XConnection.Mode.Persistent, (XConnection.DataText)((text, error) => answers.Add(error)));
+			Engine.Frames(3);
+			Assert.Equal(new[] { "::ERROR::4::|", "OK", "404 Not Found", "404 Not Found", "404 Not Found" }, answers);
+			Assert.Equal("k=v w", server.analytics.Single());
 			Assert.True(XConnection.hasConnection);
 		}
 	}
@@ -226,33 +225,31 @@ public class ConnectionTests : EngineTest
 	[Fact]
 	public void ImageRequestsHandTheTexture()
 	{
-		using (Loopback server = new Loopback())
-		{
-			Texture2D image = null;
-			server.reply = r => "\u0089PNG\r\n\u001a\n";
-			new XConnection(server.url, null, XConnection.Mode.None, (Texture2D t, string e) => image = t);
-			Engine.Frames(2);
-			Assert.NotNull(image);
-		}
+		string png = Path.Combine(folder, "a.png");
+		File.WriteAllBytes(png, new byte[] { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 3, 0, 0, 0, 2 });
+		Texture2D image = null;
+		new XConnection("file://" + png, null, XConnection.Mode.None, (Texture2D t, string e) => image = t);
+		Engine.Frames(2);
+		Assert.Equal("3x2", image.width + "x" + image.height);
 	}
 
 	[Fact]
 	public void DownloadSavesTheFileAndReportsErrors()
 	{
-		using (Loopback server = new Loopback())
+		using (StandInServer server = new StandInServer())
 		{
 			string saved = Path.Combine(folder, "dl", "b.bin");
 			List<string> calls = new List<string>();
-			new XConnection.Download(server.url + "data/b.bin", XConnection.Mode.None, true, saved, (p, bytes, error) => calls.Add(p + " " + (bytes == null ? "null" : Encoding.UTF8.GetString(bytes)) + " " + error));
+			new XConnection.Download(server.url + "analytics", XConnection.Mode.None, true, saved, (p, bytes, error) => calls.Add(p + " " + (bytes == null ? "null" : Encoding.UTF8.GetString(bytes)) + " " + error));
 			Engine.Frames(3);
-			Assert.Equal("1 ok ", calls.Last());
-			Assert.Equal("ok", File.ReadAllText(saved));
+			Assert.Equal("1 OK ", calls.Last());
+			Assert.Equal("OK", File.ReadAllText(saved));
 
 			new XConnection.Download("file:///" + saved.TrimStart('/'), XConnection.Mode.None, false, "", (p, bytes, error) => calls.Add("file " + Encoding.UTF8.GetString(bytes ?? new byte[0])));
 			Engine.Frames(3);
-			Assert.Equal("file ok", calls.Last());
+			Assert.Equal("file OK", calls.Last());
 
-			new XConnection.Download(server.url + "x", XConnection.Mode.None, true, Path.Combine(folder, "dl"), (p, bytes, error) => calls.Add(error + (bytes == null)));
+			new XConnection.Download(server.url + "analytics", XConnection.Mode.None, true, Path.Combine(folder, "dl"), (p, bytes, error) => calls.Add(error + (bytes == null)));
 			Engine.Frames(3);
 			Assert.Equal("Error Writing bytes to file path: " + Path.Combine(folder, "dl") + "True", calls.Last());
 		}
@@ -289,15 +286,14 @@ public class CoroutineTests : EngineTest
 	[Fact]
 	public void InternetWaitEndsOnAnAnswerOrTheTimeout()
 	{
-		using (Loopback server = new Loopback())
+		using (StandInServer server = new StandInServer())
 		{
 			bool done = false;
-			XCoroutine.Call(Wait(XCoroutine.WaitForInternetConnection(0, server.url), () => done = true));
+			XCoroutine.Call(Wait(XCoroutine.WaitForInternetConnection(0, server.url + "analytics"), () => done = true));
 			Engine.Frames(3);
 			Assert.True(done);
-			server.reply = r => null;
 			done = false;
-			XCoroutine.Call(Wait(XCoroutine.WaitForInternetConnection(0.01f, server.url), () => done = true));
+			XCoroutine.Call(Wait(XCoroutine.WaitForInternetConnection(0.01f, server.url + "missing"), () => done = true));
 			Engine.Frames(3);
 			Assert.True(done);
 		}

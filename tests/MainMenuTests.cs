@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Net;
 using PowerUI;
 using UnityEngine;
 using Xunit;
@@ -40,13 +39,13 @@ public class MainMenuTests : EngineTest
 		Assert.Equal("images/Geometria_locked.png", Image("Geometria"));
 		Assert.Equal("disabled", PlayerPrefs.GetString("SistemaSolar"));
 		string saved = AnalyticsManager.serviceURL;
-		using (Loopback server = new Loopback())
+		using (StandInServer server = new StandInServer())
 		{
-			AnalyticsManager.serviceURL = server.url;
+			AnalyticsManager.serviceURL = server.url + "analytics";
 			AnalyticsManager.SendEventsDataToServer(null);
 			Engine.Frames(2);
 			AnalyticsManager.serviceURL = saved;
-			Assert.Contains("SelectScene;Main;", WebUtility.UrlDecode(server.requests.Single()));
+			Assert.Contains("SelectScene;Main;", server.analytics.Single());
 		}
 	}
 
