@@ -395,4 +395,18 @@ public class BehaviourTests : EngineTest
 		Assert.Equal(new[] { "move (0.0, 0.0, 0.0) (1.0, 0.0, 0.0)", "any key", "Z Down", "any key", "Z Up", "resolution (640.0, 768.0)", "timed at 6", "delayed at 6", "Disabled" }, k.seen);
 		Screen.width = 1024;
 	}
+
+	[Fact]
+	public void CollideEventsFollowTheirTypeAndObjectFilters()
+	{
+		Kernels k = new GameObject("k").AddComponent<Kernels>();
+		GameObject wall = new GameObject("wall"), door = new GameObject("door");
+		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollide)((c, status) => k.seen.Add("any " + status + " " + (c.collision != null ? "collision" : "trigger"))));
+		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollideTyped)((type, c, status) => k.seen.Add("trigger only " + status)), eXtendedBehaviour.CollideType.Trigger);
+		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollideWithGameObject)((go, c, status) => k.seen.Add("wall " + status)), wall);
+		k.seen.Clear();
+		k.SendMessage("OnCollisionEnter", new Collision { collider = wall.AddComponent<BoxCollider>() });
+		k.SendMessage("OnTriggerExit", door.AddComponent<BoxCollider>());
+		Assert.Equal(new[] { "any Start collision", "wall Start", "any Finish trigger", "trigger only Finish" }, k.seen);
+	}
 }
