@@ -1,7 +1,7 @@
 // The Bookcase scene (see Scenes.cs): the login screen. A canvas holds the login, error, loading and
 // apps menu panels (only the login panel is active as the scene starts); the security handler switches
-// them. The apps menu holds the texts the handler fills, the app entries (inactive: a login shows those
-// the server grants) in a scroll view whose list ScrollSizeAdjuster sizes, and the scrollbar group.
+// them. The apps menu holds the texts the handler fills and the app entries (inactive: a login shows
+// those the server grants) in a scroll list (see ScrollList).
 // One ServerCallHelper object waits for a key-info call (it serves one call, then destroys itself).
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,29 +27,39 @@ public static partial class Scenes
 		handler.keyInformText = BookcaseText(menu.transform, "KeyInform", "Chave: [chave]");
 		handler.numberOfAppsText = BookcaseText(menu.transform, "NumberOfApps", "Você tem [N] aplicativo[s] [;)]");
 
-		RectTransform view = BookcaseRect(menu.transform, "AppsScroll", 400, 300);
+		handler.scrollAdjuster = ScrollList(menu.transform, "Apps", new[] { "Calculo", "Geometria", "Algebra", "Fisica" });
+		handler.appMenuDisplay = new List<GameObject>();
+		foreach (Transform app in handler.scrollAdjuster.transform)
+		{
+			app.gameObject.SetActive(false);
+			handler.appMenuDisplay.Add(app.gameObject);
+		}
+
+		Add<ServerCallHelper>("ServerCallHelper");
+	}
+
+	/// <summary>
+	/// A scroll view "<name>Scroll" of entries 60 high in the list "<name>List", which ScrollSizeAdjuster
+	/// sizes from its first entry; the view is held at its top for its first frames, and the scrollbar
+	/// group "<name>Scrollbar" shows only while the list is taller than the view.
+	/// </summary>
+	static ScrollSizeAdjuster ScrollList(Transform parent, string name, string[] entries)
+	{
+		RectTransform view = BookcaseRect(parent, name + "Scroll", 400, 300);
 		view.gameObject.AddComponent<ScrollRect>().verticalNormalizedPosition = 0.5f;
 		view.gameObject.AddComponent<ForceScrollToInitialPosition>().initialPosition = new Vector2(0, 1);
-		RectTransform list = BookcaseRect(view, "AppsList", 400, 0);
+		RectTransform list = BookcaseRect(view, name + "List", 400, 0);
 		list.gameObject.AddComponent<VerticalLayoutGroup>();
-		handler.scrollAdjuster = list.gameObject.AddComponent<ScrollSizeAdjuster>();
-		handler.appMenuDisplay = new List<GameObject>();
-		foreach (string app in new[] { "Calculo", "Geometria", "Algebra", "Fisica" })
-		{
-			RectTransform entry = BookcaseRect(list, app, 400, 60);
-			BookcaseText(entry, "Name", app);
-			entry.gameObject.SetActive(false);
-			handler.appMenuDisplay.Add(entry.gameObject);
-		}
-		handler.scrollAdjuster.baseForSizeOfChildren = (RectTransform)handler.appMenuDisplay[0].transform;
-		handler.scrollAdjuster.numberOfActiveChildren = handler.appMenuDisplay.Count;
-		RectTransform bar = BookcaseRect(menu.transform, "AppsScrollbar", 20, 300);
+		ScrollSizeAdjuster adjuster = list.gameObject.AddComponent<ScrollSizeAdjuster>();
+		foreach (string entry in entries) BookcaseText(BookcaseRect(list, entry, 400, 60), "Name", entry);
+		adjuster.baseForSizeOfChildren = (RectTransform)list.GetChild(0);
+		adjuster.numberOfActiveChildren = entries.Length;
+		RectTransform bar = BookcaseRect(parent, name + "Scrollbar", 20, 300);
 		HideUnusedScrollbar hide = bar.gameObject.AddComponent<HideUnusedScrollbar>();
 		hide.contentHolder = view;
 		hide.scrollableContent = list;
 		hide.sliderGroup = bar.gameObject.AddComponent<CanvasGroup>();
-
-		Add<ServerCallHelper>("ServerCallHelper");
+		return adjuster;
 	}
 
 	static RectTransform BookcaseRect(Transform parent, string name, float width, float height)

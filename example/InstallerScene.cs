@@ -1,6 +1,7 @@
 // The Installer scene (see Scenes.cs): the InstallerSystem with its four panels (hidden until a button
-// shows one, each with a line of text), a progress line, and one object per button as NGUI has them:
-// the host clicks one with `send <button> OnClick`.
+// shows one, each with a line of text; the packages panel lists the packages in a scroll list), a
+// progress line, and one object per button as NGUI has them: the host clicks one with
+// `send <button> OnClick`.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +17,7 @@ public static partial class Scenes
 		system.packagePath = installerPackage ?? system.packagePath;
 		system.installFolder = installerFolder ?? system.installFolder;
 		system.selectPackagesPanel = Panel("SelectPackagesPanel", "Packages: the lesson viewer");
+		ScrollList(system.selectPackagesPanel.transform, "Packages", new[] { "LessonViewer", "Lessons", "Tutorial" });
 		system.termsOfUsePanel = Panel("TermsOfUsePanel", "Terms of use: for the schools that hold a licence.");
 		system.installingPanel = Panel("InstallingPanel", "Installing...");
 		system.finishedPanel = Panel("FinishedPanel", "Installed.");

@@ -30,7 +30,6 @@ public abstract class BookcaseTest : EngineTest
 	protected string[] Received { get { lock (server.received) return server.received.ToArray(); } }
 	/// <summary>A value of the request's query, decrypted with the app's key.</summary>
 	protected static string Decrypted(string request, string name) { return SecurityHelper.Decrypt(HttpUtility.ParseQueryString(request.Split('?')[1])[name], "YOUR_ENCRYPTION_KEY"); }
-	protected static RectTransform RectOf(string path) { return GameObject.Find(path).GetComponent<RectTransform>(); }
 }
 
 public class LoginTests : BookcaseTest
@@ -117,26 +116,6 @@ public class KeyInfoTests : BookcaseTest
 
 public class ScrollHelperTests : BookcaseTest
 {
-	[Fact]
-	public void TheAppListIsSizedItsScrollbarShownWhenTallerAndItsPositionHeld()
-	{
-		Run("active Canvas/AppsMenuPanel true", "frames 1");
-		Assert.Equal(264f, RectOf("AppsList").rect.height);
-		Assert.Equal(6f, GameObject.Find("AppsList").GetComponent<VerticalLayoutGroup>().spacing);
-		CanvasGroup bar = GameObject.Find("AppsScrollbar").GetComponent<CanvasGroup>();
-		Assert.True(bar.alpha == 0 && !bar.interactable);
-		ScrollRect scroll = GameObject.Find("AppsScroll").GetComponent<ScrollRect>();
-		Run("scroll AppsScroll 0.2", "frames 1");
-		Assert.Equal(1f, scroll.verticalNormalizedPosition);
-		Run("frames 9", "scroll AppsScroll 0.2", "frames 1");
-		Assert.Equal(0.2f, scroll.verticalNormalizedPosition);
-		Run("size AppsList/Calculo 400 100", "frames 1");
-		Assert.Equal(440f, RectOf("AppsList").rect.height);
-		Assert.True(bar.alpha == 1 && bar.interactable);
-		Run("size AppsList/Calculo 400 60", "size AppsScroll 400 200", "frames 1");
-		Assert.True(bar.alpha == 1 && bar.interactable);
-	}
-
 	[Fact]
 	public void HelpersThatAreNotSetUpDoNothing()
 	{

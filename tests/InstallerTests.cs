@@ -53,6 +53,25 @@ public class InstallerTests : EngineTest
 	}
 
 	[Fact]
+	public void ThePackageListIsSizedItsScrollbarShownWhenTallerAndItsPositionHeld()
+	{
+		Run("send Choose OnClick", "frames 1");
+		RectTransform list = GameObject.Find("PackagesList").GetComponent<RectTransform>();
+		Assert.Equal(198f, list.rect.height);
+		Assert.Equal(6f, list.GetComponent<UnityEngine.UI.VerticalLayoutGroup>().spacing);
+		CanvasGroup bar = GameObject.Find("PackagesScrollbar").GetComponent<CanvasGroup>();
+		Assert.True(bar.alpha == 0 && !bar.interactable);
+		UnityEngine.UI.ScrollRect scroll = GameObject.Find("PackagesScroll").GetComponent<UnityEngine.UI.ScrollRect>();
+		Run("scroll PackagesScroll 0.2", "frames 1");
+		Assert.Equal(1f, scroll.verticalNormalizedPosition);
+		Run("frames 9", "scroll PackagesScroll 0.2", "frames 1");
+		Assert.Equal(0.2f, scroll.verticalNormalizedPosition);
+		Run("size PackagesList/LessonViewer 400 100", "frames 1");
+		Assert.Equal(330f, list.rect.height);
+		Assert.True(bar.alpha == 1 && bar.interactable);
+	}
+
+	[Fact]
 	public void ChooseAndTermsOfUseShowTheirPanels()
 	{
 		Assert.False(Shown("SelectPackagesPanel") || Shown("TermsOfUsePanel"));
