@@ -34,4 +34,16 @@ public class MessageHtmlHelper : MonoBehaviour{
 			messageUI = null;
 		}
 	}
+	
+	// Hands the press and release of every element of the page that has an action to the handlers.
+	public static void WireActions(WorldUI ui, UIEventHandler down, UIEventHandler up){
+		foreach(string tag in new string[]{"div", "span", "td", "input", "img"}){
+			foreach(Element e in ui.document.body.getElementsByTagName(tag)){
+				if(e["action"] != null && e["action"] != string.Empty){
+					e.OnMouseDown += down;
+					e.OnMouseUp += up;
+				}
+			}
+		}
+	}
 }

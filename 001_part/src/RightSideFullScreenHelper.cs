@@ -65,14 +65,7 @@ public class RightSideFullScreenHelper : MonoBehaviour{
 				div.style.fontSize = (Single.Parse(size.Replace("em", string.Empty)) * fontMultiplyer) + "em";
 			}
 		}
-		foreach(string tag in new string[]{"div", "span", "td", "input", "img"}){
-			foreach(Element e in ui.document.body.getElementsByTagName(tag)){
-				if(e["action"] != null && e["action"] != string.Empty){
-					e.OnMouseDown += InputClickedDown;
-					e.OnMouseUp += InputClickedUp;
-				}
-			}
-		}
+		MessageHtmlHelper.WireActions(ui, InputClickedDown, InputClickedUp);
 	}
 	
 	void OnGUI(){

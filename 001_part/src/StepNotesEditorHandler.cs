@@ -35,14 +35,7 @@ public class StepNotesEditorHandler : MonoBehaviour{
 		editorUI.document.body.innerHTML = htmls[GlobalSettings.languageIndex].text;
 		Element titleElement = editorUI.document.getElementById("NoteTitle");
 		if(titleElement != null) titleElement.innerHTML = title;
-		foreach(string tag in new string[]{"div", "span", "td", "input", "img"}){
-			foreach(Element e in editorUI.document.body.getElementsByTagName(tag)){
-				if(e["action"] != null && e["action"] != string.Empty){
-					e.OnMouseDown += InputClickedDown;
-					e.OnMouseUp += InputClickedUp;
-				}
-			}
-		}
+		MessageHtmlHelper.WireActions(editorUI, InputClickedDown, InputClickedUp);
 	}
 	
 	void OnGUI(){
