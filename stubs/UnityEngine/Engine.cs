@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		static readonly List<KeyValuePair<Object, int>> destroyQueue = new List<KeyValuePair<Object, int>>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static List<MonoBehaviour> pendingAwake;
 		static string pendingLevel;
 		static bool pendingAdditive;
@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		/// <summary>Set by Application.Quit; the host stops its loop when it sees it.</summary>
 		public static bool hasQuit;
-		/// <summary>Called once a frame after OnGUI, for the host's own drawing or checks.</summary>
-		public static event Action frameEnded;
 
 		/// <summary>Registers a level: its name, in build order, and the code that builds its objects.</summary>
 		public static void RegisterScene(string name, Action builder)
@@ -52,7 +50,6 @@ namespace UnityEngine
 					if (!mb.destroyed && c.Ready()) c.Step();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && Live(mb)) Message(mb, "LateUpdate");
 			GUI.RunOnGUI(Behaviours().Where(mb => mb.started && Live(mb) && FindMethod(mb.GetType(), "OnGUI") != null).ToList());
-			if (frameEnded != null) frameEnded();
 			EndFrame();
 		}
 
@@ -114,10 +111,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
-			if (ReferenceEquals(obj, null)) return;
-			destroyQueue.Add(new KeyValuePair<Object, int>(obj, Time.frameCount + Mathf.CeilToInt(delay / Time.deltaTime)));
+			if (!ReferenceEquals(obj, null)) destroyQueue.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -147,12 +143,9 @@ namespace UnityEngine
 
 		static void EndFrame()
 		{
-			foreach (KeyValuePair<Object, int> entry in destroyQueue.ToArray())
-			{
-				if (entry.Value > Time.frameCount) continue;
-				destroyQueue.Remove(entry);
-				DestroyNow(entry.Key);
-			}
+			Object[] destroyed = destroyQueue.ToArray();
+			destroyQueue.Clear();
+			foreach (Object obj in destroyed) DestroyNow(obj);
 			LoadPendingLevel();
 		}
 
@@ -187,7 +180,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs a scene builder; the scripts it adds wake together once all of it is built, as when Unity loads a level.</summary>
-		public static void BuildScene(Action builder)
+		static void BuildScene(Action builder)
 		{
 			List<MonoBehaviour> outer = pendingAwake;
 			pendingAwake = new List<MonoBehaviour>();

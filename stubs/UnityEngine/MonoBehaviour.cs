@@ -32,13 +32,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 
-		public void Invoke(string methodName, float time) { StartCoroutine(Delayed(methodName, time)); }
-		IEnumerator Delayed(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.Invoke(this, Engine.FindMethod(GetType(), methodName), null);
-		}
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 

@@ -35,8 +35,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return o != null; }
 
 		/// <summary>Removes the object at the end of the frame (a component, or a game object with its children).</summary>
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
-		public static void Destroy(Object obj, float delay) { Engine.Destroy(obj, delay); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -60,14 +59,6 @@ namespace UnityEngine
 
 		/// <summary>Copies a game object (or a component's object) with its children, components and their field values.</summary>
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Engine.Clone(original, null);
-			Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
 	}
 
 	public class Component : Object
