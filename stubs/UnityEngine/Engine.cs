@@ -248,7 +248,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Copies a game object tree; references between its own objects point at the copies.</summary>
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();

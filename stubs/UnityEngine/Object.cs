@@ -58,7 +58,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Copies a game object (or a component's object) with its children, components and their field values.</summary>
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 	}
 
 	public class Component : Object
