@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine.dll): assets loaded from the "Resources" folder beside
 // the program, by path without extension, as Unity's Resources.Load does. A ".prefab" file is a
-// plain text game object: its name on the first line, then a line per component, the class name
-// followed by "field=value" pairs (no spaces) for public fields of numbers, text, bools or enums.
+// plain text game object: its name on the first line, then the class name of each component, a line
+// each.
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -43,18 +41,7 @@ namespace UnityEngine
 			return Engine.BuildTemplate(() =>
 			{
 				GameObject go = new GameObject(lines[0].Trim());
-				foreach (string line in lines.Skip(1))
-				{
-					string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-					if (words.Length == 0) continue;
-					Component c = go.AddComponent(Engine.FindType(words[0]) != null ? words[0] : "UnityEngine." + words[0]);
-					foreach (string pair in words.Skip(1))
-					{
-						FieldInfo f = c.GetType().GetField(pair.Substring(0, pair.IndexOf('=')));
-						string value = pair.Substring(pair.IndexOf('=') + 1);
-						f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value) : Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
-					}
-				}
+				foreach (string line in lines.Skip(1)) if (line.Trim().Length > 0) go.AddComponent(line.Trim());
 				return go;
 			});
 		}
