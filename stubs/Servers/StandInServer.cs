@@ -35,28 +35,30 @@ public sealed class StandInServer : IDisposable
 
 	void Serve()
 	{
+		// A request whose client went away, or still open when the server stops, goes unanswered.
 		while (listener.IsListening)
+			try { Answer(listener.GetContext()); } catch (Exception) { }
+	}
+
+	void Answer(HttpListenerContext context)
+	{
+		string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+		string path = context.Request.Url.AbsolutePath;
+		lock (received) received.Add(context.Request.HttpMethod + " " + context.Request.RawUrl + (body.Length > 0 ? " " + body : ""));
+		string answer = "::ERROR::404::";
+		if (path == "/authenticator") answer = "::ERROR::4::";
+		else if (path == "/keyinfo") answer = "::ERROR::4::";
+		else if (path == "/analytics")
 		{
-			HttpListenerContext context;
-			try { context = listener.GetContext(); } catch (Exception) { return; }
-			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-			string path = context.Request.Url.AbsolutePath;
-			lock (received) received.Add(context.Request.HttpMethod + " " + context.Request.RawUrl + (body.Length > 0 ? " " + body : ""));
-			string answer = "::ERROR::404::";
-			if (path == "/authenticator") answer = "::ERROR::4::";
-			else if (path == "/keyinfo") answer = "::ERROR::4::";
-			else if (path == "/analytics")
-			{
-				string events = WebUtility.UrlDecode(body);
-				lock (analytics) analytics.Add(events);
-				Console.WriteLine("[analytics collector] received: " + events);
-				answer = "OK";
-			}
-			byte[] bytes = Encoding.UTF8.GetBytes(answer);
-			context.Response.StatusCode = answer == "::ERROR::404::" ? 404 : 200;
-			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			context.Response.Close();
+			string events = WebUtility.UrlDecode(body);
+			lock (analytics) analytics.Add(events);
+			Console.WriteLine("[analytics collector] received: " + events);
+			answer = "OK";
 		}
+		byte[] bytes = Encoding.UTF8.GetBytes(answer);
+		context.Response.StatusCode = answer == "::ERROR::404::" ? 404 : 200;
+		context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		context.Response.Close();
 	}
 
 	public void Dispose() { listener.Stop(); listener.Close(); }
