@@ -215,13 +215,18 @@ public class RightMenuTests : LessonTest
 	[Fact]
 	public void SpecificContentAndMenuSwapInThePanel()
 	{
-		Run("click ShowSpecificContent", "frames 20");
+		Run("click SetSpecificHtml", "frames 1");
+		Assert.Contains("Settings", Body("RightContent"));
+		Assert.True(GameObject.Find("MenuSpecificControlBtn") != null);
+		Run("click SetContentAsSpecific");
+		Assert.Contains("GraphImage", Body("RightContent"));
+		Run("click HideSpecificContent", "click ShowSpecificContent", "frames 20");
 		Assert.Contains("<img id=\"GraphImage\" src=\"\">", Body("RightContent"));
 		Assert.Equal(1f, RightArea.GetHtmlShowingPercentage());
 		Assert.True(GameObject.Find("MenuSpecificControlBtn") != null);
 		Run("click SetContentAsMenu");
 		Assert.Contains("Settings", Body("RightContent"));
-		Run("send UniqueLessonManager ExecuteUniqueAction SetContentAsSpecific");
+		Run("click SetContentAsSpecific");
 		Assert.Contains("GraphImage", Body("RightContent"));
 		Assert.Contains("Lesson custom HTML is about to be shown", log.ToString());
 		Run("click HideSpecificContent", "frames 40");
