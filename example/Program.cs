@@ -25,7 +25,7 @@
 //   guiclick <x> <y> [clicks]     IMGUI: a mouse down at a GUI point (pixels from the top left); 2 clicks is a double click
 //   platform <RuntimePlatform>    the platform the player reports (Android, WindowsEditor, ...)
 //   carry <Class> [field=value]   a new object with that script, kept when a level loads, as the main menu makes its helpers
-//   call <Class>.<Method> [args]  call a public static method ("$" is the last result, "~" persistentDataPath, "x,y,z" a
+//   call <Class>.<Method> [args]  call a public static method of the project's own classes ("$" is the last result, "~" persistentDataPath, "x,y,z" a
 //                                 vector, text as bytes) and print what it returns (an object as XML)
 //   inspect <object>              print an object's place, children and its components' public values
 using System;
@@ -63,6 +63,7 @@ public static class Program
 			catch (Exception e) { Console.WriteLine("! " + e.Message); }
 		}
 		Engine.Frames(1);
+		PlayerPrefs.Save(); // the end of input is the window closing: the player writes the preferences, as Unity does
 		return 0;
 	}
 
@@ -188,7 +189,7 @@ public static class Program
 	{
 		int dot = words[0].LastIndexOf('.');
 		string name = words[0].Substring(0, dot);
-		Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+		Type type = typeof(GlobalSettings).Assembly.GetType(name); // the app and its library only: no stand-in is called
 		MethodInfo method = type == null ? null : type.GetMethods().FirstOrDefault(m => m.IsStatic && m.Name == words[0].Substring(dot + 1) && m.GetParameters().Length == words.Length - 1);
 		if (method == null) throw new ArgumentException("no static method '" + words[0] + "' taking " + (words.Length - 1) + " arguments");
 		try { last = method.Invoke(null, method.GetParameters().Select((p, i) => Value(words[i + 1], p.ParameterType)).ToArray()); }

@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using PowerUI;
@@ -91,6 +93,19 @@ public class SidePanelTests : LessonTest
 		for (int i = 0; i < 9; i++) Run("click DecreaseFontSize");
 		Assert.Equal(0.6f, PlayerPrefs.GetFloat("FontSizePref"));
 		Assert.Contains("<div style=\"font-size:12px;\">A formula</div>", Get("theContent").innerHTML);
+	}
+
+	[Fact]
+	public void PreferencesAreWrittenWhenTheInputEnds()
+	{
+		Console.SetIn(new StringReader("frames 2\nclick IncreaseFontSize\n"));
+		Program.Main(new[] { "Tutorial" });
+		Program.server.Dispose();
+		Program.server = null;
+		Engine.Reset(); // a new run reads the preferences from the file
+		Application.LoadLevel("Tutorial");
+		Run("frames 2", "click selectStep:S4");
+		Assert.StartsWith("<div style=\"font-size:24px;\">A formula</div>", Get("theContent").innerHTML);
 	}
 
 	[Fact]
@@ -261,14 +276,42 @@ public class AppRuleTests : EngineTest
 	}
 
 	[Fact]
-	public void MessagesFollowTheSavedLanguage()
+	public void MessagesFollowTheLanguage()
 	{
 		Assert.Equal("Index", LanguageManager.GetMessage("INDEX_HEADER"));
-		PlayerPrefs.SetInt("LangPref", 1);
+		GlobalSettings.languageIndex = 1;
 		Assert.Equal("Índice", LanguageManager.GetMessage("INDEX_HEADER"));
-		Assert.Equal(1, GlobalSettings.languageIndex);
 		Assert.Equal("NO_SUCH_KEY", LanguageManager.GetMessage("NO_SUCH_KEY"));
 		GlobalSettings.languageIndex = 0;
+	}
+
+	[Fact]
+	public void ANewRunStartsInTheSavedLanguage()
+	{
+		string data = Path.Combine(AppContext.BaseDirectory, "PersistentData");
+		try
+		{
+			Assert.Contains("Getting started", NewRun("frames 2\nshow\nclick SetLanguage:1\nframes 2\n"));
+			string shown = NewRun("frames 2\nshow\n");
+			Assert.Contains("Primeiros passos", shown);
+			Assert.Contains("Configurações", shown);
+			Assert.Contains("<div class=\"contentTitle\">Índice</div>", shown);
+		}
+		finally { Directory.Delete(data, true); }
+	}
+
+	/// <summary>The example in a process of its own, its files in PersistentData beside it.</summary>
+	static string NewRun(string input)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" Tutorial") { RedirectStandardInput = true, RedirectStandardOutput = true };
+		using (Process run = Process.Start(start))
+		{
+			run.StandardInput.Write(input);
+			run.StandardInput.Close();
+			string output = run.StandardOutput.ReadToEnd();
+			run.WaitForExit();
+			return output;
+		}
 	}
 
 	[Fact]

@@ -182,7 +182,7 @@ public class SaveStateTests : EngineTest
 		StartIn("Main");
 		SaveStateManipulator.PersistSaveState(States, "Lesson1", State());
 		Program.Run("carry StartSceneAndLoadSaveState fileName=Lesson1");
-		Program.Run("call Application.LoadLevel Tutorial");
+		Application.LoadLevel("Tutorial");
 		Engine.Frames(4);
 		Assert.True(Camera.main.transform.position == new Vector3(0, 0, -10));
 		Engine.Frames(1);
@@ -215,7 +215,7 @@ public class SaveStateTests : EngineTest
 		Program.Run("carry StartSceneAtParticularStep scene=Tutorial stepName=S4");
 		Engine.Frames(3);
 		Assert.NotNull(GameObject.Find("StartSceneAtParticularStep"));
-		Program.Run("call Application.LoadLevel Tutorial");
+		Application.LoadLevel("Tutorial");
 		Engine.Frames(3);
 		Assert.Equal("S4", HtmlManager.Instance.GetSelectedStepID());
 		Assert.StartsWith("<div style=\"font-size:20px;\">A formula</div>", UI.FindElement("theContent").innerHTML);

@@ -115,6 +115,8 @@ public class MainMenuTests : EngineTest
 	{
 		Run("send MainMenu BuyItem Nothing", "frames 1");
 		Assert.Equal(new[] { Refused }, GUI.drawn);
+		Assert.Throws<System.ArgumentException>(() => Run("call Unibiller.SetPurchaseCountForTest GeometriaLangEN 1"));
+		Assert.Throws<System.ArgumentException>(() => Run("call PlayerPrefs.SetString Geometria enabled"));
 		Run("click Scene:Geometria", "frames 200");
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.DoesNotContain("Bought", log.ToString());

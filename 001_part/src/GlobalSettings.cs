@@ -12,7 +12,7 @@ public static class GlobalSettings
 	public static readonly int macroVersion = 2;
 	public static readonly int microVersion = 2;
 	public static readonly string miniVersion = "a9";
-	public static int languageIndex = 0;
+	public static int languageIndex = PlayerPrefs.GetInt("LangPref");
 	public static int[] supportedLanguages = new int[]{0};
 	
 	public static bool allowInAppPurchaseMessage = true;

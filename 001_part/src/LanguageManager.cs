@@ -16,14 +16,11 @@ public static class LanguageManager
 	};
 
 	/// <summary>
-	/// A saved "LangPref" preference sets GlobalSettings.languageIndex first. An unknown key comes
-	/// back as it is; an index out of range gives the English text.
+	/// The text in GlobalSettings.languageIndex's language. An unknown key comes back as it is; an
+	/// index out of range gives the English text.
 	/// </summary>
 	public static string GetMessage(string key)
 	{
-		if(PlayerPrefs.HasKey("LangPref"))
-			GlobalSettings.languageIndex = PlayerPrefs.GetInt("LangPref");
-
 		string[] texts;
 		if(!messages.TryGetValue(key, out texts))
 			return key;

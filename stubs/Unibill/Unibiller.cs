@@ -83,10 +83,10 @@ public static class Unibiller
 		if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new PurchaseEvent(item, "test purchase of " + item.Id));
 	}
 
-	/// <summary>FOR TESTS ONLY: records that the item with this id has been bought count times (0 makes it
-	/// unpaid again). The app, the example and the settings never call this: outside a test's own call
-	/// every item stays unpaid.</summary>
-	public static void SetPurchaseCountForTest(string itemId, int count)
+	/// <summary>FOR TESTS ONLY (internal, visible to the test assembly alone): records that the item with
+	/// this id has been bought count times (0 makes it unpaid again). Outside a test's own call every item
+	/// stays unpaid.</summary>
+	internal static void SetPurchaseCountForTest(string itemId, int count)
 	{
 		lock (testPurchases) testPurchases[itemId] = count;
 	}
