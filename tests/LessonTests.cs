@@ -84,8 +84,13 @@ public class SidePanelTests : LessonTest
 	[Fact]
 	public void FontSizeScalesBothPanelsAndIsKeptBetweenTheEnds()
 	{
-		Run("click selectStep:S4", "click IncreaseFontSize");
-		Assert.StartsWith("<div style=\"font-size:24px;\">A formula</div><div style=\"font-size:1.44em;\">", Get("theContent").innerHTML);
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // a comma decimal separator
+		try { Run("click selectStep:S4", "click IncreaseFontSize", "click ShowSpecificContent"); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.StartsWith("<div style=\"font-size:24px;\">A formula</div><div style=\"font-size:1.44em;\">The right panel plots <span style=\"font-size:1.2em;\">", Get("theContent").innerHTML);
+		Assert.Contains("<div style=\"font-size:1.44em;\">y = x^2</div>", Body("RightContent"));
+		Run("click SetContentAsMenu");
 		Assert.Contains("<div style=\"font-size:21px;\">Settings</div>", Body("RightContent"));
 		Assert.Equal(1.2f, PlayerPrefs.GetFloat("FontSizePref"));
 		for (int i = 0; i < 9; i++) Run("click IncreaseFontSize");
@@ -222,6 +227,7 @@ public class RightMenuTests : LessonTest
 		Assert.Equal("ExtraHtml/images/knobActv.png", Get("ZoomSlider").childNodes[1].style.backgroundImage);
 		UI.MouseMove(Get("ZoomSlider"), 150);
 		UI.MouseUp(Get("ZoomSlider"));
+		UI.MouseMove(Get("ZoomSlider"), 100); // the button is up: hovering moves nothing
 		Assert.Equal("75%", Get("ZoomSlider").childNodes[0].style.width);
 		Assert.Equal("ExtraHtml/images/knob.png", Get("ZoomSlider").childNodes[1].style.backgroundImage);
 		Assert.Contains("Slider ZoomSlider = 0.25\nSlider ZoomSlider = 0.75", log.ToString().Replace("\r", ""));
@@ -248,6 +254,11 @@ public class RightMenuTests : LessonTest
 		Assert.Contains("Settings", Body("RightContent"));
 		Assert.Equal(0f, RightArea.GetHtmlShowingPercentage());
 		Assert.Null(GameObject.Find("MenuSpecificControlBtn"));
+		Run("click SetSpecificHtml", "click SetContentAsSpecific");
+		Html.GetComponent<RightSideHtmlsManager>().SetSpecificHtml(null);
+		Assert.Equal("block", Get("ResolutionPicker").style.display);
+		Run("click IncreaseFontSize");
+		Assert.Contains("<div style=\"font-size:21px;\">Settings</div>", Body("RightContent"));
 	}
 
 	[Fact]

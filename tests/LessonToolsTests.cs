@@ -36,6 +36,7 @@ public class GraphTests : LessonTest
 		Run("click ShowSpecificContent", "active Demos/Graph true", "frames 1");
 		Assert.Equal(9f, Ploter.Y("(x)^2", -3));
 		Assert.Equal(7f, Ploter.Y("x*2+sqr(9)-2", 3));
+		Assert.Equal(9f, Ploter.Y("x*x", -3));
 		for (int i = 0; i < 4; i++) Ploter.Draw(new Vector2(-15, 15), null, 0);
 		Assert.Equal(15, GameObject.Find("GraphicHolder/Line").GetComponent<LineRenderer>().positionCount);
 		Ploter.Draw(new Vector2(0, 2), null, 0);
@@ -59,6 +60,7 @@ public class GraphTests : LessonTest
 	{
 		Graphic3DTest surface = GameObject.Find("Graphic3D").GetComponent<Graphic3DTest>();
 		Assert.Equal(5f, surface.Z("x*y-1", 2, 3));
+		Assert.Equal(-7f, surface.Z("x*y-1", -2, 3));
 		Mesh mesh = GameObject.Find("Graphic3D/Ploin").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(121 * 121, mesh.vertices.Length);
 		Assert.True(mesh.vertices[122] == new Vector3(-4 + 8 / 15f, Mathf.Sin(-4 + 8 / 15f), -4 + 8 / 15f));
@@ -74,6 +76,11 @@ public class GraphTests : LessonTest
 		Assert.Throws<System.ArgumentException>(() => Ploter.DrawCoords(new Material()));
 		Assert.Equal(0f, Ploter.Y("x!", 1));
 		Assert.Equal(0f, new GameObject().AddComponent<Graphic3DTest>().Z("-", 1, 1));
+		GraphicPloter axesFirst = new GameObject("AxesFirst").AddComponent<GraphicPloter>();
+		axesFirst.fontScale = new[] { 1f, 1f, 1f };
+		axesFirst.DrawCoords(new Material());
+		Run("frames 3");
+		Assert.DoesNotContain("NullReferenceException", log.ToString());
 	}
 }
 

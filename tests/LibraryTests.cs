@@ -24,6 +24,7 @@ public class ApplicationTests : EngineTest
 		Assert.Equal("EB: Anatomia Humana", XApplicationSettings.productName);
 		Assert.Equal("DradeVo", XApplicationSettings.companyName);
 		Assert.Equal(15, XScene.scenes.Count);
+		Assert.Equal(LayerMask.NameToLayer("Water"), Layers.Water);
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, XSystemInformation.uniqueIdentifier);
 		XApplication.ShowMessage("only shown in a development build");
 		XApplication.Exit();
@@ -124,7 +125,7 @@ public class FileTests : EngineTest
 	public void SerializeBothWaysAndOnBadXml()
 	{
 		string xml = XSerialize.ToXML(new Payload { name = "a", values = new List<int> { 1, 2 } });
-		Payload back = XSerialize.FromXML<Payload>(xml.TrimStart('\uFEFF'));
+		Payload back = XSerialize.FromXML<Payload>(xml);
 		Assert.Equal("a", back.name);
 		Assert.Equal(new[] { 1, 2 }, back.values);
 		Assert.Null(XSerialize.FromXML<Payload>("<Payload><name>"));
@@ -158,8 +159,12 @@ public class FileTests : EngineTest
 	{
 		WWWForm form = new Dictionary<string, string> { { "a", "x y" } }.ToWWWForm();
 		form.Add("n", 3).Add("ok", true).Add("c", new Color(1, 0.5f, 0)).Add("v", new Vector2(1, 2));
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // a comma decimal separator
+		try { form.Add("f", 1.5f).Add("d", 2.25); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		new Dictionary<string, int> { { "i", 7 } }.ToWWWForm(form);
-		Assert.Equal("a=x+y&n=3&ok=true&c=FF8000&v=(1.0%2c+2.0)&i=7", Encoding.UTF8.GetString(form.data));
+		Assert.Equal("a=x+y&n=3&ok=true&c=FF8000&v=(1.0%2c+2.0)&f=1.5&d=2.25&i=7", Encoding.UTF8.GetString(form.data));
 		form.Add("file", new byte[] { 1, 2 }, "f.bin");
 		Assert.StartsWith("multipart/form-data", form.headers["Content-Type"]);
 	}
@@ -323,6 +328,10 @@ public class SceneTests : EngineTest
 		Assert.True(XScene.totalTime >= 0 && XScene.startTime > 0);
 		XScene.Load("Nowhere");
 		Assert.Contains("Level 'Nowhere' couldn't be loaded", log.ToString());
+		XScene.Load("A", XScene.Mode.Async);
+		Engine.Frames(5);
+		Assert.Equal("A", XScene.current);
+		Assert.NotNull(GameObject.Find("a"));
 	}
 }
 
@@ -404,9 +413,10 @@ public class BehaviourTests : EngineTest
 		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollide)((c, status) => k.seen.Add("any " + status + " " + (c.collision != null ? "collision" : "trigger"))));
 		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollideTyped)((type, c, status) => k.seen.Add("trigger only " + status)), eXtendedBehaviour.CollideType.Trigger);
 		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollideWithGameObject)((go, c, status) => k.seen.Add("wall " + status)), wall);
+		k.AddEventOnCollide((eXtendedBehaviour.EventOnCollideWithGameObjectTyped)((go, type, c, status) => k.seen.Add("touched " + go.name + " " + type)));
 		k.seen.Clear();
 		k.SendMessage("OnCollisionEnter", new Collision { collider = wall.AddComponent<BoxCollider>() });
 		k.SendMessage("OnTriggerExit", door.AddComponent<BoxCollider>());
-		Assert.Equal(new[] { "any Start collision", "wall Start", "any Finish trigger", "trigger only Finish" }, k.seen);
+		Assert.Equal(new[] { "any Start collision", "wall Start", "touched wall Collision", "any Finish trigger", "trigger only Finish", "touched door Trigger" }, k.seen);
 	}
 }

@@ -30,15 +30,16 @@ public class CameraMask : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// Destroy takes effect only at the end of the frame, so the rest of Start still runs after
-		// these warnings.
+		// Destroy takes effect only at the end of the frame, so Start returns after either warning.
 		if (camera == null) {
 			Debug.LogWarning ("CameraMask: camera not found");
 			Destroy (this);
+			return;
 		}
 		if (mask == null) {
 			Debug.LogWarning ("CameraMask: mask not defined");
 			Destroy (this);
+			return;
 		}
 
 		// Requires a scene object named "ModeManager" that carries a ModeManager component.

@@ -50,7 +50,8 @@ public class Graphic3DTest : MonoBehaviour {
 	public float Z(string ex, float x, float y) {
 		string text = ex;
 		// None of the six function names contain x or y, so substitution leaves them intact.
-		// Values are inserted as printed text, so a negative value brings its own '-'.
+		// Values are inserted as printed text, so a negative value brings its own '-', which the
+		// split below reads as a sign: it is at the start or after another operator.
 		text = text.Replace("x", string.Empty + x);
 		text = text.Replace("y", string.Empty + y);
 		if (text.Length == 0) {
@@ -119,7 +120,7 @@ public class Graphic3DTest : MonoBehaviour {
 				}
 				break;
 			case "-":
-				if (this.clip == 0 && this.level > 1) {
+				if (this.clip == 0 && this.level > 1 && i > 0 && "+-*/%^".IndexOf(text[i - 1]) == -1) {
 					this.pos = i;
 					this.level = 1;
 				}

@@ -115,7 +115,7 @@ public class GraphicPloter : MonoBehaviour {
 
 	/// <summary>
 	/// Uses the same grammar as Graphic3DTest.Z with x only. "(x)^2" at x=3 becomes "(3)^2", splits
-	/// at '^', and gives 9.
+	/// at '^', and gives 9. A '-' at the start or after another operator is a sign, not an operator.
 	/// </summary>
 	public float Y(string ex, float x) {
 		string text = ex;
@@ -180,7 +180,7 @@ public class GraphicPloter : MonoBehaviour {
 				}
 				break;
 			case "-":
-				if (clip == 0 && level > 1) {
+				if (clip == 0 && level > 1 && i > 0 && "+-*/%^".IndexOf(text[i - 1]) == -1) {
 					pos = i;
 					level = 1;
 				}
@@ -467,6 +467,7 @@ public class GraphicPloter : MonoBehaviour {
 		// Needs HtmlManager to carry a RightSideHtmlsManager whose document has an element
 		// "GraphImage".
 		graph = HtmlManager.Instance.GetComponent<RightSideHtmlsManager>().GetUI ().document.getElementById ("GraphImage");
+		renderArea = ReferenceManager.GetReference ("RightHtmlRenderArea").GetComponent<UIPlaceHTMLRendererArea> ();
 	}
 
 	private void Update() {

@@ -62,7 +62,7 @@ public class RightSideFullScreenHelper : MonoBehaviour{
 			if(size != null && size.Contains("px")){
 				div.style.fontSize = (int)(Int32.Parse(size.Replace("px", string.Empty)) * fontMultiplyer) + "px";
 			} else if(size != null && size.Contains("em")){
-				div.style.fontSize = (Single.Parse(size.Replace("em", string.Empty)) * fontMultiplyer) + "em";
+				div.style.fontSize = (Single.Parse(size.Replace("em", string.Empty), System.Globalization.CultureInfo.InvariantCulture) * fontMultiplyer).ToString(System.Globalization.CultureInfo.InvariantCulture) + "em";
 			}
 		}
 		MessageHtmlHelper.WireActions(ui, InputClickedDown, InputClickedUp);

@@ -318,7 +318,7 @@ public class RightSideHtmlsManager : MonoBehaviour
 		// Reloads the menu only when the specific page was cleared while it was on screen, so the
 		// panel never keeps showing an HTML that has been removed.
 		if(!showingControls && specificHtml == null)
-			SetHtmlContent(controlsHtmls[GlobalSettings.languageIndex]);
+			SetContentAsMenu();
     }
 
     public void SetContentAsMenu()
@@ -408,7 +408,7 @@ public class RightSideHtmlsManager : MonoBehaviour
 				element.OnMouseUp += SliderUp;
 				element.OnMouseMove += SliderChange;
 				if(element["start"] != null && element["start"] != string.Empty)
-					StartCoroutine(InitSlider(element.id, float.Parse(element["start"])));
+					StartCoroutine(InitSlider(element.id, float.Parse(element["start"], System.Globalization.CultureInfo.InvariantCulture)));
 				else
 					StartCoroutine(InitSlider(element.id, 0.0f));
 			}
@@ -427,9 +427,9 @@ public class RightSideHtmlsManager : MonoBehaviour
 			}
 			else if(element.style.fontSize.Contains("em"))
 			{
-				float size = float.Parse(element.style.fontSize.Replace("em", string.Empty));
+				float size = float.Parse(element.style.fontSize.Replace("em", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 				size *= contentManager.GetFontSizeBase();
-				element.style.fontSize = size + "em";
+				element.style.fontSize = size.ToString(System.Globalization.CultureInfo.InvariantCulture) + "em";
 			}
 		}
 
@@ -572,7 +572,7 @@ public class RightSideHtmlsManager : MonoBehaviour
     {
 		try {
 			// An action runs only when press and release happen on elements with the same action,
-			// so dragging off a button cancels it. Exceptions from the action are swallowed.
+			// so dragging off a button cancels it. Exceptions from the action are logged.
 			if(actionOnClickDown != myEvent.target["action"])
 			{
 				actionOnClickDown = string.Empty;
@@ -581,7 +581,7 @@ public class RightSideHtmlsManager : MonoBehaviour
 			ExecuteUniqueAction(myEvent.target["action"]);
 		}
 		catch(System.Exception myEx) {
-			myEx.ToString();
+			Debug.LogError(myEx.ToString());
 		}
 
 		if(showingControls)
@@ -768,7 +768,9 @@ public class RightSideHtmlsManager : MonoBehaviour
 
 	public void SliderChange(UIEvent myEvent)
 	{
-		PlaceSliderKnob(myEvent);
+		// Only while this slider is held: SliderDown focuses it and SliderUp lets it go.
+		if(Focus.Current == myEvent.target)
+			PlaceSliderKnob(myEvent);
 	}
 
 	public void SliderUp(UIEvent myEvent)

@@ -327,9 +327,9 @@ public class SideHtmlContentManager : MonoBehaviour{
 				div.style.fontSize = myFontSize + "px";
 			} else if(div.style.fontSize != null && div.style.fontSize.Contains("em")){
 					// em sizes keep their fraction, for example 1.5em at 0.8 gives 1.2em.
-					float myFontSize = Single.Parse(div.style.fontSize.Replace("em", string.Empty));
+					float myFontSize = Single.Parse(div.style.fontSize.Replace("em", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 					myFontSize *= fontSizeBase;
-					div.style.fontSize = myFontSize + "em";
+					div.style.fontSize = myFontSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + "em";
 			}
 			
 			// Add event dispatchers
@@ -367,9 +367,9 @@ public class SideHtmlContentManager : MonoBehaviour{
 				
 				span.style.fontSize = myFontSize + "px";
 			} else if(span.style.fontSize != null && span.style.fontSize.Contains("em")){
-					float myFontSize = Single.Parse(span.style.fontSize.Replace("em", string.Empty));
+					float myFontSize = Single.Parse(span.style.fontSize.Replace("em", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 					myFontSize *= fontSizeBase;
-					span.style.fontSize = myFontSize + "em";
+					span.style.fontSize = myFontSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + "em";
 			}
 			
 			// Add event dispatchers

@@ -826,6 +826,7 @@ public class UIMainDemoHtmlCreator: MonoBehaviour,UIMainHtmlCreatorProtocol{
 			}
 
 			index.Append("</div>");
+			Destroy(tmp.gameObject);
 
 
 

@@ -12,8 +12,8 @@ public class dummy : MonoBehaviour {
 	private void Start () {
 		gp = gameObject.AddComponent<GraphicPloter> ();
 
-		// The parentheses keep a negative x as one operand: "x^2" at x=-3 becomes "-3^2", whose
-		// only split is at index 0, giving 0.
+		// "x^2" would draw the same: Y reads a negative x as a sign, so "-3^2" splits at '^' and
+		// gives 9.
 		gp.function = "(x)^2";
 		// Shows graph x from -2.5 to 2.5 and y from -5 to 5.
 		gp.origin = new Vector2 (-2.5f, -5f);

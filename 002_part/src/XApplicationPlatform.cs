@@ -80,6 +80,10 @@ public class XApplicationPlatform
             return XApplicationPlatform.Type.GoogleNativeClient;
             #elif UNITY_FLASH
             return XApplicationPlatform.Type.FlashPlayer;
+            #elif UNITY_WP8
+            return XApplicationPlatform.Type.WindowsPhone;
+            #elif UNITY_METRO
+            return XApplicationPlatform.Type.WindowsStore;
             #endif
 
             return XApplicationPlatform.Type.Unknown;

@@ -23,10 +23,8 @@ public class XBehaviour
         UnityEngine.Object instance = UnityEngine.Object.FindObjectOfType(typeof(T));
         if (instance != null)
         {
-		    // The object is found again by name, so the component comes from the first GameObject
-		    // with that name.
-		    string gameObjectName = instance.name;
-		    GameObject gameObject = GameObject.Find(gameObjectName);
+		    // The component's own GameObject, not another object that shares its name.
+		    GameObject gameObject = ((Component)instance).gameObject;
             if (gameObject != null)
             {
                 Component component = gameObject.GetComponent(type);

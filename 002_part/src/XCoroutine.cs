@@ -8,6 +8,7 @@ public class XCoroutine
     #region Handling
 
     private static MonoBehaviour InternalGET = default(MonoBehaviour);
+    private class Host : MonoBehaviour { }
     public static Coroutine Call(IEnumerator routine)
     {
         return GET.StartCoroutine(routine);
@@ -25,7 +26,7 @@ public class XCoroutine
 
             GameObject coroutineObject = new GameObject();
             coroutineObject.hideFlags = HideFlags.HideInHierarchy;
-            MonoBehaviour instance = coroutineObject.AddComponent<MonoBehaviour>();
+            MonoBehaviour instance = coroutineObject.AddComponent<Host>();
             UnityEngine.Object.DontDestroyOnLoad(instance);
             InternalGET = instance;
 
@@ -115,6 +116,7 @@ public class XCoroutine
             }
             // Any error starts another ping right away.
             error = !eXtendsString.IsEmpty(pingConnection.error);
+            pingConnection.Dispose();
         }
     }
     #endregion

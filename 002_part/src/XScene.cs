@@ -124,6 +124,17 @@ public class XScene {
 					Debug.LogError("Failed to load scene: '" + scene + "'.. Is it on BuildSettings?");
 				}
 			break;
+			case Mode.Async:
+				if(!isAdditive) {
+					Application.LoadLevelAsync(scene);
+					history.Add(new Information(scene, Mode.Async));
+				} else {
+					if(history.Count > 0) {
+						history[history.Count - 1].additives.Add(new Information.Additive(scene, Mode.Async));
+					}
+					Application.LoadLevelAdditiveAsync(scene);
+				}
+			break;
 		}
 	}
 

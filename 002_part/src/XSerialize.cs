@@ -30,7 +30,7 @@ public class XSerialize {
 		try {
 			MemoryStream ms = new MemoryStream();
 			XmlSerializer xs = new XmlSerializer(typeof(T));
-			XmlTextWriter xmlTextWriter = new XmlTextWriter(ms, Encoding.UTF8);
+			XmlTextWriter xmlTextWriter = new XmlTextWriter(ms, new UTF8Encoding(false));
 			xs.Serialize(xmlTextWriter, classToSerialize);
 			ms = (MemoryStream)xmlTextWriter.BaseStream;
 			UTF8Encoding utf8Encode = new UTF8Encoding();

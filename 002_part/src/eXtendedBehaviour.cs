@@ -234,12 +234,13 @@ public class eXtendedBehaviour : MonoBehaviour
         /// </summary>
         private void OnCollisionKernelSubmit(Events.Collide onCollide, XCollision collision, CollideStatus status)
         {
-            // For entries with no type filter, colliderType stays at its default, Both, and
-            // colliderGameObject stays null when there is no object filter.
+            // The callback is told the kind of this contact and the object it touched, whatever its filters.
+            CollideType type = collision.collision != null ? CollideType.Collision : CollideType.Trigger;
+            GameObject touched = collision.collision != null ? collision.collision.collider.gameObject : collision.collider.gameObject;
             if (onCollide.delegateEventOnCollide != null) onCollide.delegateEventOnCollide(collision, status);
-            else if (onCollide.delegateEventOnCollideTyped != null) onCollide.delegateEventOnCollideTyped(onCollide.colliderType, collision, status);
-            else if (onCollide.delegateEventOnCollideWithGameObject != null) onCollide.delegateEventOnCollideWithGameObject(onCollide.colliderGameObject, collision, status);
-            else if (onCollide.delegateEventOnCollideWithGameObjectTyped != null) onCollide.delegateEventOnCollideWithGameObjectTyped(onCollide.colliderGameObject, onCollide.colliderType, collision, status);
+            else if (onCollide.delegateEventOnCollideTyped != null) onCollide.delegateEventOnCollideTyped(type, collision, status);
+            else if (onCollide.delegateEventOnCollideWithGameObject != null) onCollide.delegateEventOnCollideWithGameObject(touched, collision, status);
+            else if (onCollide.delegateEventOnCollideWithGameObjectTyped != null) onCollide.delegateEventOnCollideWithGameObjectTyped(touched, type, collision, status);
         }
         private void OnCollisionKernel(Collision collision, CollideStatus status)
         {

@@ -50,16 +50,15 @@ public static class eXtendsWWWForm
 
     public static WWWForm Add(this WWWForm form, string key, float value)
     {
-        // ToString uses the current culture, so the decimal separator depends on the machine's
-        // settings.
-        form.AddField(key, value.ToString());
+        // Written with a '.' decimal point whatever the machine's regional settings.
+        form.AddField(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         return form;
     }
 
     public static WWWForm Add(this WWWForm form, string key, double value)
     {
-        form.AddField(key, value.ToString());
+        form.AddField(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         return form;
     }

@@ -54,6 +54,12 @@ namespace UnityEngine
 			Engine.RequestLevel(name, false, operation);
 			return operation;
 		}
+		public static AsyncOperation LoadLevelAdditiveAsync(string name)
+		{
+			AsyncOperation operation = new AsyncOperation();
+			Engine.RequestLevel(name, true, operation);
+			return operation;
+		}
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Engine.SceneName(index) ?? index.ToString()); }
 
 		public static void Quit()

@@ -138,6 +138,8 @@ namespace UnityEngine
 		}
 		public Component AddComponent(Type type)
 		{
+			// As the engine does: only a class derived from MonoBehaviour can be added, never the base itself.
+			if (type == typeof(MonoBehaviour)) { Debug.LogError("AddComponent refuses the MonoBehaviour base class: add a class derived from it"); return null; }
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.owner = this;
 			if (component is Transform t && objectTransform != null)
