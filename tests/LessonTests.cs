@@ -84,10 +84,7 @@ public class SidePanelTests : LessonTest
 	[Fact]
 	public void FontSizeScalesBothPanelsAndIsKeptBetweenTheEnds()
 	{
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // a comma decimal separator
-		try { Run("click selectStep:S4", "click IncreaseFontSize", "click ShowSpecificContent"); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		WithCommaDecimals(() => Run("click selectStep:S4", "click IncreaseFontSize", "click ShowSpecificContent"));
 		Assert.StartsWith("<div style=\"font-size:24px;\">A formula</div><div style=\"font-size:1.44em;\">The right panel plots <span style=\"font-size:1.2em;\">", Get("theContent").innerHTML);
 		Assert.Contains("<div style=\"font-size:1.44em;\">y = x^2</div>", Body("RightContent"));
 		Run("click SetContentAsMenu");

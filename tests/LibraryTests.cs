@@ -159,10 +159,7 @@ public class FileTests : EngineTest
 	{
 		WWWForm form = new Dictionary<string, string> { { "a", "x y" } }.ToWWWForm();
 		form.Add("n", 3).Add("ok", true).Add("c", new Color(1, 0.5f, 0)).Add("v", new Vector2(1, 2));
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // a comma decimal separator
-		try { form.Add("f", 1.5f).Add("d", 2.25); }
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		WithCommaDecimals(() => form.Add("f", 1.5f).Add("d", 2.25));
 		new Dictionary<string, int> { { "i", 7 } }.ToWWWForm(form);
 		Assert.Equal("a=x+y&n=3&ok=true&c=FF8000&v=(1.0%2c+2.0)&f=1.5&d=2.25&i=7", Encoding.UTF8.GetString(form.data));
 		form.Add("file", new byte[] { 1, 2 }, "f.bin");

@@ -20,6 +20,15 @@ public abstract class EngineTest : IDisposable
 		Console.SetOut(log);
 	}
 
+	/// <summary>Runs the calls under a culture whose decimal separator is a comma.</summary>
+	protected static void WithCommaDecimals(Action calls)
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		try { calls(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	public virtual void Dispose()
 	{
 		Console.SetOut(console);

@@ -48,16 +48,12 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { LoadLevel(Engine.SceneName(index) ?? index.ToString()); }
 		public static void LoadLevelAdditive(string name) { Engine.RequestLevel(name, true, null); }
 		/// <summary>Loads over a few frames; the operation's progress grows until the level is built.</summary>
-		public static AsyncOperation LoadLevelAsync(string name)
+		public static AsyncOperation LoadLevelAsync(string name) { return RequestAsync(name, false); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return RequestAsync(name, true); }
+		static AsyncOperation RequestAsync(string name, bool additive)
 		{
 			AsyncOperation operation = new AsyncOperation();
-			Engine.RequestLevel(name, false, operation);
-			return operation;
-		}
-		public static AsyncOperation LoadLevelAdditiveAsync(string name)
-		{
-			AsyncOperation operation = new AsyncOperation();
-			Engine.RequestLevel(name, true, operation);
+			Engine.RequestLevel(name, additive, operation);
 			return operation;
 		}
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Engine.SceneName(index) ?? index.ToString()); }
